@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+
+namespace Zendedex.UI.Forms.Options
+{
+    public abstract class OptionsDescriptorBase
+    {
+        public OptionsDescriptorBase()
+        {
+            // Runs from the base constructor, before any derived constructor body, so overrides
+            // cannot rely on state set there.
+            InitlializePages();
+        }
+
+        public virtual void InitlializePages() { }
+
+        public abstract void ResetOptions();
+
+        public abstract void SaveOptions();
+
+        public abstract IDictionary<string,string> GetOptionsPagesInfo();
+
+        public abstract OptionsPageBase GetOptionsPage(string name);
+    }
+}

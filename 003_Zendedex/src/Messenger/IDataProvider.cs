@@ -1,0 +1,9 @@
+namespace Messenger
+{
+    // Provides persisting.
+    public interface IDataProvider
+    {
+        // Save message writing.
+        void Save();
+    }
+}

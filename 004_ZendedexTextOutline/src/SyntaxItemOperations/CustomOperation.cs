@@ -1,0 +1,30 @@
+namespace Zendedex.Text.Outline.SyntaxItemOperations
+{
+	/// <summary>
+	/// Wraps a delegate so a syntax item can use arbitrary match logic.
+	/// </summary>
+	public class CustomOperation<TValue>: SyntaxItemMatchOperation<TValue>
+	{
+		private Processer<TValue> processer;
+		public CustomOperation(Processer<TValue> processer)
+		{
+			this.processer = processer;
+		}
+
+		#region SyntaxItemMatchOperation<TValue> 成员
+
+		public override bool Process(TValue value, Syntax<TValue>.SyntaxValueProcessSession session, Syntax<TValue> syntax, out SessionError error)
+		{
+			return processer(value, session, syntax, out error);
+		}
+
+		#endregion
+
+		/// <summary>
+		/// Has no body, so it has no effect.
+		/// </summary>
+		public void AppendErrorMessage(TValue value, SessionError error)
+		{
+		}
+	}
+}

@@ -1,0 +1,38 @@
+using System;
+
+namespace Zendedex.Text.Outline.SyntaxItemOperations
+{
+	/// <summary>
+	/// Matches any value except the single configured one, using Equals.
+	/// </summary>
+	public class NotEqualOperation<TValue> : SyntaxItemMatchOperation<TValue> {
+		string errorMessage;
+		TValue _value;
+
+		public NotEqualOperation(TValue value) {
+			Value = value;
+		}
+
+		public TValue Value { 
+			get { return _value; }
+			// The error message is rebuilt whenever Value changes, so it always names the current
+			// value.
+			set { _value = value; errorMessage = String.Format(Zendedex.Text.Outline.Properties.Resources.ErrMsg_NotEqualOp_NotExpected, value); }
+		}
+
+		public override bool Process(TValue value, Syntax<TValue>.SyntaxValueProcessSession session, Syntax<TValue> syntax, out SessionError error) {
+			// A null incoming value throws here when TValue is a reference type.
+			if (!value.Equals(Value)) {
+				error = null;
+				return true;
+			}
+
+			error = new SessionError(ErrorCodes.SyntaxItemUnexpected, errorMessage);
+			return false;
+		}
+
+		public override string ToString() {
+			return string.Format("Not equals \"{0}\".", Value);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Zendedex.Text.Outline
+{
+    /// <summary>
+    /// Holds no state; instances only serve as a context object.
+    /// </summary>
+    public class SyntaxProcessContext
+    {
+    }
+}
