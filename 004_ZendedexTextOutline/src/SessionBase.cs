@@ -48,6 +48,22 @@ namespace Zendedex.Text.Outline
     /// </summary>
     public class SessionError
     {
+        public SessionError()
+        {
+        }
+
+        public SessionError(int code, string message)
+            : this(code, message, null)
+        {
+        }
+
+        public SessionError(int code, string message, SessionError innerError)
+        {
+            this.Code = code;
+            this.Message = message;
+            this.InnerError = innerError;
+        }
+
         /// <summary>
         /// 内部错误
         /// </summary>

@@ -27,7 +27,7 @@ namespace Zendedex.Text.Outline.SyntaxItemOperations
 				return true;
 			}
 
-			error = new SessionError(ErrorCodes.SyntaxItemUnexpected, errorMessage);
+			error = new SessionError(OperationErrorCodes.UnexpectedValue, errorMessage);
 			return false;
 		}
 
