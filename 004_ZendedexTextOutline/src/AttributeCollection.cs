@@ -28,8 +28,6 @@ namespace Zendedex.Text.Outline
             List<Attribute> ars = null;
             if (attributes.TryGetValue(name, out ars))
             {
-                // A name stays in the dictionary after Remove(Attribute) empties its list, so this
-                // index can be out of range.
                 return ars[0];
             }
             else
@@ -94,7 +92,7 @@ namespace Zendedex.Text.Outline
                 }
             }
             
-            return true;
+            return false;
         }
 
         public bool Remove(Attribute item)
@@ -104,6 +102,8 @@ namespace Zendedex.Text.Outline
             {
                 if (ars.Remove(item))
                 {
+                    if (ars.Count == 0)
+                        attributes.Remove(item.Name);
                     this.count--;
                     return true;
                 }

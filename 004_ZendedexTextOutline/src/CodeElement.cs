@@ -81,7 +81,7 @@ namespace Zendedex.Text.Outline
             {
                 if (StartPosition != null && EndPosition != null)
                 {
-                    return EndPosition.ColumnIndex - StartPosition.ColumnIndex + 1;
+                    return EndPosition.Index - StartPosition.Index + 1;
                 }
 
                 return 0;

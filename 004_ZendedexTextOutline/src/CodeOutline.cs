@@ -141,10 +141,10 @@ namespace Zendedex.Text.Outline {
 			var codePathItems = codePath.Split(new[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries);
 			var el = Root.Value;
 			for (int i = 0; i < codePathItems.Length; ++i) {
-				// Stops early once a segment lookup yields null, and returns null for a missing
-				// path.
-				if (el == null) break;
-				el = el.Items[codePathItems[i]].Value;
+				// Returns null for a missing path.
+				var item = el.Items[codePathItems[i]];
+				if (item == null) return null;
+				el = item.Value;
 			}
 
 			return el;

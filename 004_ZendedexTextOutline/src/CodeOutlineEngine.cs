@@ -167,8 +167,9 @@ namespace Zendedex.Text.Outline
 			}
 
 
-			// The StreamReader is not disposed here.
-			var result = ProcessCode(new StreamReader(filePath));
+			CodeOutline result;
+			using (var reader = new StreamReader(filePath))
+				result = ProcessCode(reader);
 
 			Tracer.WriteEnd();
 			return result;

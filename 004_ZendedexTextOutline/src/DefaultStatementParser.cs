@@ -135,14 +135,13 @@ namespace Zendedex.Text.Outline
         }
 
         /// <summary>
-        /// Copies the kept words into values starting at index 0; startIndex is the offset into the
-        /// kept list, not into values.
+        /// Copies the kept words into values starting at startIndex.
         /// </summary>
         public int GetNotProcessedValues(SessionBase session, Word[] values, int startIndex)
         {
             DefaultStatementParserSession mySession = (DefaultStatementParserSession)session;
 
-            mySession.wordFromLastBackMatch.CopyTo(startIndex, values, 0, mySession.wordFromLastBackMatch.Count);
+            mySession.wordFromLastBackMatch.CopyTo(0, values, startIndex, mySession.wordFromLastBackMatch.Count);
 
             return mySession.wordFromLastBackMatch.Count;
         }

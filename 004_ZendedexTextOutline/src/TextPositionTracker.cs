@@ -60,7 +60,7 @@ namespace Zendedex.Text.Outline
 		{
 			lineLastCharacterIndexes.Clear();
 			newLine = false;
-			CurrentColumnIndex = 0;
+			CurrentColumnIndex = -1;
 			CurrentLineNo = 1;
 			// Index starts at -1 so that the first tracked character gets index 0.
 			CurrentIndex = -1;
@@ -119,18 +119,15 @@ namespace Zendedex.Text.Outline
 			// Stepping back onto a newline re-arms the flag so the next Track starts the new line
 			// again.
 			newLine = false;
-			if (CurrentColumnIndex == 0)
+			if (CurrentColumnIndex == 0 && CurrentLineNo > 1)
 			{
-				// At column 0 of line 1 nothing changes.
-				if (CurrentLineNo > 1)
-				{
-					newLine = true;
-					CurrentLineNo--;
-					CurrentColumnIndex = lineLastCharacterIndexes.Pop();
-					CurrentIndex--;
-				}
+				newLine = true;
+				CurrentLineNo--;
+				CurrentColumnIndex = lineLastCharacterIndexes.Pop();
+				CurrentIndex--;
 			}
-			else
+			// Before the first character of line 1 nothing changes.
+			else if (CurrentColumnIndex >= 0)
 			{
 				CurrentColumnIndex--;
 				CurrentIndex--;

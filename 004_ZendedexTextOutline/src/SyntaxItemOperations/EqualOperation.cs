@@ -28,8 +28,8 @@ namespace Zendedex.Text.Outline.SyntaxItemOperations
 
 		public override bool Process(TValue value, Syntax<TValue>.SyntaxValueProcessSession session, Syntax<TValue> syntax, out SessionError error)
 		{
-			// Throws if the incoming value is null.
-			if (value.Equals(this.Value))
+			// Uses the type's own equality (IEquatable<TValue> where it is implemented).
+			if (System.Collections.Generic.EqualityComparer<TValue>.Default.Equals(value, this.Value))
 			{
 				error = null;
 				return true;

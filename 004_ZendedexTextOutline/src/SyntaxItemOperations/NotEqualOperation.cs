@@ -21,8 +21,8 @@ namespace Zendedex.Text.Outline.SyntaxItemOperations
 		}
 
 		public override bool Process(TValue value, Syntax<TValue>.SyntaxValueProcessSession session, Syntax<TValue> syntax, out SessionError error) {
-			// A null incoming value throws here when TValue is a reference type.
-			if (!value.Equals(Value)) {
+			// Uses the type's own equality (IEquatable<TValue> where it is implemented).
+			if (!System.Collections.Generic.EqualityComparer<TValue>.Default.Equals(value, Value)) {
 				error = null;
 				return true;
 			}
