@@ -119,9 +119,8 @@ namespace Zendedex.Collections
         /// <param name="arrayIndex">Index of the array.</param>
         public void CopyTo(T[] array, int arrayIndex)
         {
-            // Copies in dictionary value order, which is not guaranteed to match index order; the
-            // array needs room for Count items from arrayIndex.
-            this.innerCollection.Values.CopyTo(array, arrayIndex);
+            // Copies in index order; the array needs room for Count items from arrayIndex.
+            this.items.CopyTo(array, arrayIndex);
         }
 
         /// <summary>

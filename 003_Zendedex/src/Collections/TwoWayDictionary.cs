@@ -78,8 +78,9 @@ namespace Zendedex.Collections
             if (TryGetValue(key, out value))
             {
                 // The value found through the forward map locates the reverse entry, so both
-                // entries are removed together.
-                valueKeyDic.Remove(value);
+                // entries are removed together; a null value has no reverse entry.
+                if (value != null)
+                    valueKeyDic.Remove(value);
                 return keyValueDic.Remove(key);
             }
             return false;
@@ -187,6 +188,8 @@ namespace Zendedex.Collections
         /// </summary>
         public bool Remove(KeyValuePair<TKey, TValue> item)
         {
+            if (!Contains(item))
+                return false;
             return Remove(item.Key);
         }
 

@@ -103,16 +103,13 @@ namespace Zendedex.Collections
         {
             if (item == null)
                 throw new ArgumentNullException("item");
-            // Any item of the same runtime type already present is rejected, so each type can hold
-            // at most one item whatever OneInstanceForEachType says.
-            if (Contains(item.GetType()))
+            // The same item can't be added twice.
+            if (Contains(item))
                 throw new ArgumentException();
             if (this.IsReadOnly)
                 throw new Exception();
 
             string typeName = item.GetType().AssemblyQualifiedName;
-            // Never reached with a count of 1, because the Contains check above has already thrown
-            // for that type.
             if (GetCountWithSameType(typeName) == 1 && OneInstanceForEachType)
                 throw new TypeExistsException();
 
@@ -155,8 +152,8 @@ namespace Zendedex.Collections
 
         public bool Remove(T item)
         {
-            // The hash must be unchanged since Add or the item is not found. The type's position
-            // list is kept even when emptied, so Contains(Type) still reports true afterwards.
+            // The hash must be unchanged since Add or the item is not found. A type's emptied
+            // position list is dropped, so Contains(Type) then reports false.
             int key = item.GetHashCode();
             string typeName = item.GetType().AssemblyQualifiedName;
 
@@ -164,6 +161,8 @@ namespace Zendedex.Collections
             {
                 data.Remove(key);
                 dataTypes[typeName].Remove(key);
+                if (dataTypes[typeName].Count == 0)
+                    dataTypes.Remove(typeName);
                 return true;
             }
             return false;

@@ -44,7 +44,7 @@ namespace Zendedex.ContainerModel
                 {
                     if (lateLoad_NotLoadedNames.Contains(name))
                     {
-                        if (AutoEnsureLoaded)
+                        if (AutoEnsureLoaded || Owner.Manager.AutoEnsureSubItemsLoaded)
                             EnsureLoaded(name);
                         else
                             throw new System.InvalidOperationException("The item hasn't been loaded yet, please call \"EnsureLoaded\" first.");
@@ -68,12 +68,12 @@ namespace Zendedex.ContainerModel
         }
 
         /// <summary>
-        /// Empty only after InitializeLateLoadMode has cleared it, so this is also true when late
-        /// load was never enabled.
+        /// True when no slot is still unloaded, so this is also true when late load was never
+        /// enabled.
         /// </summary>
         public bool LateLoadFinished
         {
-            get { return lateLoad_NotLoadedNames.Count == 0; }
+            get { return !lateLoad_NotLoadedNames.Exists(name => name != null); }
         }
 
 
@@ -117,7 +117,7 @@ namespace Zendedex.ContainerModel
                     // both lists keeping equal length.
                     if (lateLoad_NotLoadedNames[index] != null)
                     {
-                        if (AutoEnsureLoaded)
+                        if (AutoEnsureLoaded || Owner.Manager.AutoEnsureSubItemsLoaded)
                             EnsureLoaded(index, 1);
                         else
                             throw new System.InvalidOperationException("The item hasn't been loaded yet, please call \"EnsureLoaded\" first.");
@@ -129,11 +129,10 @@ namespace Zendedex.ContainerModel
             {
                 EnsureAllowWrite();
 
-                // Replacing removes and then appends, so the new item ends up last rather than at
-                // index.
+                // The new item takes the old one's place.
                 IContainerItem<T> i = items[index];
                 Remove(i);
-                Add(value);
+                Insert(index, value);
             }
         }
 
@@ -265,8 +264,7 @@ namespace Zendedex.ContainerModel
                 if (Owner.Manager.AutoEnsureSubItemsLoaded)
                     EnsureLoaded(0, items.Count);
 
-                // Same rule as CopyTo: enumeration is refused while any slot is unloaded. The
-                // non-generic enumerator below skips this check and can yield nulls.
+                // Same rule as CopyTo: enumeration is refused while any slot is unloaded.
                 if (lateLoad_NotLoadedNames.Exists(name => name != null))
                     throw new System.InvalidOperationException(Zendedex.Properties.Resources.ExMsg_ContainerModel_NotAllItemsInCollectionLoaded);
             }
@@ -279,7 +277,7 @@ namespace Zendedex.ContainerModel
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return items.GetEnumerator();
+            return GetEnumerator();
         }
 
         #endregion

@@ -342,9 +342,9 @@ namespace Zendedex.ContainerModel
 
         public bool IsContainer(string containerPath, string itemPath)
         {
-            // This is a plain prefix test, so "Root\Ab" counts as inside "Root\A"; it is also
-            // culture-sensitive because no comparison type is given.
-            return itemPath.IndexOf(containerPath) == 0;
+            // The item is the container itself or lies under it, so "Root\Ab" is not inside
+            // "Root\A".
+            return itemPath == containerPath || itemPath.StartsWith(containerPath + ItemPathSeparator, StringComparison.Ordinal);
         }
 
         public void MoveItem(IContainerItem<T> item, IContainerItem<T> targetParent)
@@ -577,12 +577,13 @@ namespace Zendedex.ContainerModel
             newObj.MultiCurrentItems = MultiCurrentItems;
             // The root is cloned first so the selection can be rebuilt for the new tree.
             newObj.Root = Root.Clone() as IContainerItem<T>;
+            newObj.Root.Manager = newObj;
             List<IContainerItem<T>> items = new List<IContainerItem<T>>();
             foreach (IContainerItem<T> item in CurrentItems)
             {
                 // Selected items are looked up again by path, so a selected item that is no longer
                 // reachable by its path throws here.
-                items.Add(GetItem(item.ItemPath));
+                items.Add(newObj.GetItem(item.ItemPath));
             }
             // Called directly rather than through the property so MultiCurrentItems, copied just
             // above, already governs the check.
