@@ -332,10 +332,22 @@ namespace Zendedex.UI.Controls
 
         void manager_ItemAdded(object sender, ContainerItemActionEventArgs<T> e)
         {
+            ContainerItemNode parentNode = FindNodeWithPath(e.Item.Parent.ItemPath, Manager.ItemPathSeparator);
+            if (parentNode != null && parentNode.SubItemContent == SubItemContent.RealItems && GetSubItems(e.Item.Parent).Contains(e.Item) && EnsureAppending(e.Item))
+            {
+                TreeNode node = CreateTreeNode(e.Item, NodeDefaultText);
+                parentNode.Nodes.Add(node);
+                OnFormatContainerItem(this, new ContainerItemTreeNodeEventArgs<T>(e.Item, node));
+            }
         }
 
         void manager_CurrentItemsChanged(object sender, EventArgs e)
         {
+            // Nothing is current, so there is no node to select.
+            if (Manager.CurrentItem == null)
+            {
+                return;
+            }
             var node = FindNodeWithPath(Manager.CurrentItem.ItemPath, Manager.ItemPathSeparator);
             if (node != null)
             {
@@ -360,7 +372,8 @@ namespace Zendedex.UI.Controls
         {
             string[] keys = path.Split(new string[] { separator }, StringSplitOptions.None);
             ContainerItemNode node = null;
-            foreach (string key2 in keys)
+            // Without ShowFirstLevelItem the root has no node, so its part of the path is skipped.
+            foreach (string key2 in keys.Skip(ShowFirstLevelItem ? 0 : 1))
             {
                 if (node == null)
                 {

@@ -82,8 +82,8 @@ namespace Zendedex.UI.Controls {
 		/// <param name="directory">目录</param>
 		/// <param name="showUpFolders">是否需要显示上级目录</param>
 		public void ShowDirectory(IContainerItem<LocalFile> directory,bool showUpFolders) {
-			//清空显示
-			this.listView_FileList.Items.Clear();
+			//清空显示（虚拟模式下不能清空，由VirtualListSize清空）
+			if(!this.listView_FileList.VirtualMode) this.listView_FileList.Items.Clear();
 			// Stored before the null check, so a null folder also clears the field and GoUp then
 			// throws.
 			this.directory = directory;
@@ -117,7 +117,7 @@ namespace Zendedex.UI.Controls {
 					//创建一个目录
 					LocalDirectory localDir = new LocalDirectory("..");
 					//创建一个项目
-					IContainerItem<LocalFile> up = new ContainerItem<LocalFile>(localDir);
+					IContainerItem<LocalFile> up = new ContainerItem<LocalFile>(localDir, true, "..");
 					//为目录加载上级目录
 					up.Parent = directory;//注意，上级目录的parent是自己
 					//显示上级目录
@@ -147,6 +147,8 @@ namespace Zendedex.UI.Controls {
 		/// 退出虚拟模式
 		/// </summary>
 		private void ExitVirtualMode() {
+			//清空虚拟项数，否则再次进入虚拟模式时会在挂上回调前取项
+			this.listView_FileList.VirtualListSize = 0;
 			//退出虚拟模式
 			this.listView_FileList.VirtualMode = false;
 			//删除冒面板的回调方法
@@ -277,15 +279,25 @@ namespace Zendedex.UI.Controls {
 		}
 
 		void manager_Reseted(object sender,EventArgs e) {
+			this.ShowDirectory(null,false);
 		}
 
 		void manager_ItemMoved(object sender,ContainerItemMoveEventArgs<LocalFile> e) {
+			if(e.OriginalParent == this.directory || e.Item.Parent == this.directory) {
+				this.ShowDirectory(this.directory,true);
+			}
 		}
 
 		void manager_ItemRemoved(object sender,ContainerItemMoveEventArgs<LocalFile> e) {
+			if(e.OriginalParent == this.directory) {
+				this.ShowDirectory(this.directory,true);
+			}
 		}
 
 		void manager_ItemAdded(object sender,ContainerItemActionEventArgs<LocalFile> e) {
+			if(e.Item.Parent == this.directory) {
+				this.ShowDirectory(this.directory,true);
+			}
 		}
 
 		private void manager_CurrentItemsChanged(object sender,EventArgs e) {
@@ -306,12 +318,32 @@ namespace Zendedex.UI.Controls {
 		}
 
 		private static void LunchFile(ListViewItem item) {
+			System.Diagnostics.Process.Start(((FileListItem)item).File.Value.FileFullName);
 		}
 
 		public void RemoveSelectedFiles() {
+			//虚拟模式下以其余的项重新显示
+			if(this.listView_FileList.VirtualMode) {
+				List<IContainerItem<LocalFile>> rest = new List<IContainerItem<LocalFile>>();
+				for(int i = 0; i < this.directory.Items.Count; i++) {
+					if(!this.listView_FileList.SelectedIndices.Contains(i)) {
+						rest.Add(this.directory.Items[i]);
+					}
+				}
+				this.ExitVirtualMode();
+				this.ShowFiles(rest,false);
+			} else {
+				foreach(ListViewItem item in new System.Collections.ArrayList(this.listView_FileList.SelectedItems)) {
+					this.listView_FileList.Items.Remove(item);
+				}
+			}
 		}
 
 		public void RemoveAllFiles() {
+			if(this.listView_FileList.VirtualMode) {
+				this.ExitVirtualMode();
+			}
+			this.listView_FileList.Items.Clear();
 		}
 
 		public void SelectAllItems() {

@@ -62,9 +62,11 @@ namespace Zendedex.UI.Controls
 
                 this.ToolTipText = File.Value.FileName;
 
-                this.SubItems.Add(new ListViewItem.ListViewSubItem(this, File.Value.FileFullName));
+                // Lines and size in bytes; a folder's cells stay empty.
+                bool isFile = !(File.Value is LocalDirectory);
+                this.SubItems.Add(isFile ? System.IO.File.ReadAllLines(File.Value.FileFullName).Length.ToString() : string.Empty);
 
-                SubItems.Add("aaa");
+                SubItems.Add(isFile ? new FileInfo(File.Value.FileFullName).Length.ToString() : string.Empty);
 
                 ApplyFileIcon(File.Value);
             }
