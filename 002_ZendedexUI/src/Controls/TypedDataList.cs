@@ -83,15 +83,14 @@ namespace Zendedex.UI.Controls{
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Type DataType{
 			get { return _dataType; }
-			// Columns are rebuilt from the new type before the field is stored; the cached
-			// descriptors and the describer are not used here, so RefreshColumns re-applies them.
+			// The field is stored first, then RefreshColumns rebuilds the cached descriptors and
+			// the columns with the describer.
 			set{
 				BeginUpdate();
 				this.Items.Clear();
-				GenerateColumns(TypeDescriptor.GetProperties(value), null);
-				EndUpdate();
-
 				_dataType = value;
+				RefreshColumns();
+				EndUpdate();
 			}
 		}
 

@@ -209,7 +209,8 @@ namespace Zendedex.UI.Forms
                     WriteData();
                     OnDataModified();
                 }
-                bindings.ForEach(binding => { binding.ControlUpdateMode = ControlUpdateMode.Never; });
+                // Changes in the data source reach the controls again once editing ends.
+                bindings.ForEach(binding => { binding.ControlUpdateMode = ControlUpdateMode.OnPropertyChanged; });
             }
 
             // Controls are disabled even when no edit was in progress.

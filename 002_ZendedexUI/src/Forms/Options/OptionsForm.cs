@@ -135,6 +135,7 @@ namespace Zendedex.UI.Forms.Options
                     }
                     Pages.Remove(item.Key);
                 }
+                OptionsDescriptors.Remove(optionsDescriptor);
             }
         }
 
@@ -170,8 +171,10 @@ namespace Zendedex.UI.Forms.Options
                     {
                         if (node.Nodes.Count > 0)
                         {
+                            // A container shows its first child's page, kept under the child's
+                            // name only.
                             string childNodeFullName = node.Nodes[0].Name;
-                            page = GetPage(childNodeFullName);
+                            return GetPage(childNodeFullName);
                         }
                     }
                     else
@@ -185,8 +188,9 @@ namespace Zendedex.UI.Forms.Options
             if (isNewPage && page != null)
             {
                 Pages.Add(page, pageFullName);
+                // Refreshed when first made only, so edits survive selecting another page.
+                page.RefreshOptions();
             }
-            page.RefreshOptions();
             return page;
         }
 
@@ -251,6 +255,7 @@ namespace Zendedex.UI.Forms.Options
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
+            base.OnFormClosed(e);
             if (cancelHandled)
             {
                 cancelHandled = false;

@@ -65,12 +65,8 @@ namespace Zendedex.Utilities{
 		/// <param name="action">UIThread 要執行的行為。</param>
 		/// <param name="para">要提供給 <paramref name="action" /> 的參數。</param>
 		public static void UIBeginInvoke<T>(Control control,Action<T> action,T para){
-			// Never blocks: off the UI thread it queues to the control; on it, action.BeginInvoke
-			// runs on a pool thread, not the UI thread.
-			if (control.InvokeRequired)
-				control.BeginInvoke(action, new object[]{para});
-			else
-				action.BeginInvoke(para, null, null);
+			// Never blocks: the action is queued to the control's thread from any thread.
+			control.BeginInvoke(action, new object[]{para});
 		}
 	}
 }
