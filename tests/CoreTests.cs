@@ -87,6 +87,67 @@ namespace LineCounter.Tests
         }
 
         [Fact]
+        public void RemovingAParentDropsEveryCurrentItemUnderIt()
+        {
+            var manager = new ContainerItemManager<string>();
+            var a = manager.Root.Items.AddNew("a", "A");
+            var b = manager.Root.Items.AddNew("b", "B");
+            var a1 = a.Items.AddNew("a1", "A1");
+            manager.CurrentItem = a1;
+            manager.RemoveItem(a);
+            Assert.Null(manager.CurrentItem);
+
+            a = manager.Root.Items.AddNew("a", "A");
+            a1 = a.Items.AddNew("a1", "A1");
+            manager.MultiCurrentItems = true;
+            manager.CurrentItems = new[] { a1, b };
+            var removed = new List<string>();
+            manager.ItemRemoved += (s, e) => removed.Add(e.Item.Name);
+            manager.RemoveItem(a);
+            Assert.Equal(new[] { b }, manager.CurrentItems);
+            Assert.Equal(new[] { "a" }, removed);
+        }
+
+        [Fact]
+        public void AddedAndInsertedItemsAreIndexedAndConfiguredAsTheManagerNamesThem()
+        {
+            var manager = new ContainerItemManager<string>("/");
+            manager.Root.Items.AddNew("x/y", "XY");
+            Assert.Equal("XY", manager.GetItem("$root$/xy").Value);
+
+            var s = new ContainerItem<string>("S", true, "s");
+            var c = s.Items.AddNew("c", "C");
+            Assert.Equal("s/c", c.ItemPath.Replace('\\', '/'));
+            manager.Root.Items.Insert(0, s);
+            Assert.Same(manager, c.Manager);
+            Assert.Equal("$root$/s/c", c.ItemPath);
+        }
+
+        [Fact]
+        public void RefusedAddsLeaveTheCollectionsAsTheyWere()
+        {
+            var manager = new ContainerItemManager<string>();
+            manager.Root.Items.AddNew("a", "A");
+            Assert.Throws<ArgumentException>(() => manager.Root.Items.AddNew("a", "other"));
+            Assert.Throws<ArgumentException>(() => manager.Root.Items.Insert(0, new ContainerItem<string>("other", true, "a")));
+            Assert.Equal(new[] { "a" }, Names(manager.Root.Items));
+            Assert.Equal("A", manager.GetItem("$root$\\a").Value);
+            Assert.Single(((ContainerItemManager<string>)manager.Clone()).Root.Items);
+
+            var collection = new NamedObjectCollection<LocalFile>();
+            collection.Add(new LocalFile("/x/b"));
+            Assert.Throws<ArgumentException>(() => collection.Add(new LocalFile("/y/b")));
+            Assert.Single(collection);
+            Assert.Equal(new[] { "/x/b" }, collection.ToArray().Select(f => f.FileFullName));
+
+            var dictionary = new TagDictionary<string, string>();
+            Assert.Throws<ArgumentNullException>(() => dictionary.Add("one", "odd", null));
+            Assert.Empty(dictionary.GetValues());
+            Assert.False(dictionary.ContainsTag("odd"));
+            Assert.False(dictionary.Remove("one"));
+        }
+
+        [Fact]
         public void IsContainerMatchesWholePathParts()
         {
             var manager = new ContainerItemManager<string>();
@@ -125,6 +186,35 @@ namespace LineCounter.Tests
                 Assert.Equal(new[] { "a.cs", "sub" }, top.Items.Select(i => i.Name));
                 Assert.True(top.Items.LateLoadFinished);
                 Assert.Throws<Exception>(() => top.Items.AddNew("x", null));
+            }
+        }
+
+        [Fact]
+        public void LateLoadedFoldersAreMovedAndRemovedWhole()
+        {
+            using (var folder = new TempFolder())
+            {
+                folder.Write("sub/b.cs", "b");
+                var manager = new LocalFileListManager(false);
+                var top = Import(manager, folder.Path);
+                var box = manager.Root.Items.AddNew("box", null);
+                Assert.Equal("b.cs", top.Items["sub"].Items[0].Name);
+
+                manager.MoveItem(top, box);
+                Assert.True(top.Items.LateLoadEnabled);
+                Assert.Equal("b.cs", manager.GetItem("$root$|box|top|sub|b.cs").Name);
+                var added = new List<string>();
+                manager.ItemAdded += (s, e) => added.Add(e.Item.Name);
+                manager.Root.Items.AddNew("other", null);
+                Assert.Equal(new[] { "other" }, added);
+
+                manager.RemoveItem(box);
+                Assert.Equal(new[] { "other" }, manager.Root.Items.Select(i => i.Name));
+                Assert.False(manager.Root.Items.Contains("box"));
+                var second = Import(manager, folder.Path);
+                second.Items.EnsureLoaded(0, 1);
+                manager.RemoveItem(second);
+                Assert.Single(manager.Root.Items);
             }
         }
 

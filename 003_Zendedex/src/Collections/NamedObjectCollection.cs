@@ -84,10 +84,10 @@ namespace Zendedex.Collections
         {
             // Checked before either store changes so a read-only collection stays untouched.
             this.CheckReadOnly();
-            this.items.Add(item);
             // Names must be non-null and unique; the dictionary throws on a null or duplicate
-            // name.
+            // name before the list changes.
             this.innerCollection.Add(item.Name, item);
+            this.items.Add(item);
         }
 
         /// <summary>

@@ -83,6 +83,8 @@ namespace Zendedex.Collections
         {
             var taggedValue = new TaggedValue(item, tags);
             int itemHashCode = taggedValue.GetHashCode();
+            // A null tag is refused before anything is stored.
+            Array.ForEach(tags, tag => Guard.ThrowIfArgumentNull("tag", tag));
             // Adding a value whose hash code is already stored throws ArgumentException from the
             // dictionary.
             this.values.Add(itemHashCode, taggedValue);

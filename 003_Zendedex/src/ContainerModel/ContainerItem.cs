@@ -113,7 +113,8 @@ namespace Zendedex.ContainerModel
                     this._manager = value;
                     this.itemPathRelatedPropertyUpdated = true;
 
-                    if (Items.LateLoadEnabled)
+                    // A detached item keeps its slots; a new manager lists them again.
+                    if (Items.LateLoadEnabled && value != null)
                     {
                         Items.InitializeLateLoadMode();
                     }
@@ -124,10 +125,14 @@ namespace Zendedex.ContainerModel
                         Name = Name;
                     }
 
-                    // The manager is passed down so the whole subtree shares it.
-                    foreach (IContainerItem<T> item in Items)
+                    // The manager is passed down so the whole subtree shares it. Late-loaded
+                    // children take it from their parent when read.
+                    if (!Items.LateLoadEnabled)
                     {
-                        item.Manager = value;
+                        foreach (IContainerItem<T> item in Items)
+                        {
+                            item.Manager = value;
+                        }
                     }
                 }
             }

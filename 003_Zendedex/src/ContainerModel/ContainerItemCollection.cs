@@ -88,13 +88,11 @@ namespace Zendedex.ContainerModel
         {
             EnsureAllowWrite();
 
-            items.Insert(index, item);
-            // Dictionary.Add throws on a duplicate name, after the list insert has already
-            // happened, so a duplicate leaves items and itemNames out of step.
+            // Configured as Add does, then indexed under its final name; a duplicate name throws
+            // before the list changes.
+            ConfigurateNewItem(item);
             itemNames.Add(item.Name, item);
-
-            // Unlike Add, this sets only Parent; Manager is left as the item had it.
-            item.Parent = Owner;
+            items.Insert(index, item);
 
             _OnItemAdded(item);
         }
@@ -158,13 +156,12 @@ namespace Zendedex.ContainerModel
         {
             EnsureAllowWrite();
 
-            items.Add(item);
-            // Name uniqueness is enforced here: a duplicate throws after items.Add, leaving the
-            // item in the list but not in the name index.
-            itemNames.Add(item.Name, item);
-            // Must run before the notification so the manager sees an item already attached to its
-            // owner and manager.
+            // Must run before the item is indexed, since the manager may rename it, and before the
+            // notification so the manager sees an item already attached to its owner and manager.
             ConfigurateNewItem(item);
+            // Name uniqueness is enforced here: a duplicate throws before the list changes.
+            itemNames.Add(item.Name, item);
+            items.Add(item);
 
             _OnItemAdded(item);
         }
@@ -192,9 +189,11 @@ namespace Zendedex.ContainerModel
         private void _Clear()
         {
             // Each item is reported and detached before the lists are emptied; in late-load mode
-            // unloaded slots are null here.
+            // unloaded slots are null here and skipped.
             foreach (var item in items)
             {
+                if (item == null)
+                    continue;
                 _OnItemRemoved(item);
 
                 ConfigurateRemovedItem(item);
@@ -243,11 +242,12 @@ namespace Zendedex.ContainerModel
 
             itemNames.Remove(item.Name);
 
-            ConfigurateRemovedItem(item);
-            
             items.Remove(item);
 
+            // Reported while still attached, so the manager sees the item's path as it was.
             _OnItemRemoved(item);
+
+            ConfigurateRemovedItem(item);
 
             // Reports true even when the item was not in the collection.
             return true;

@@ -497,16 +497,9 @@ namespace Zendedex.ContainerModel
 
         private void RemoveCurrentItem(IContainerItem<T> item)
         {
-            // Works on a copy and removes only the first entry with a matching path.
+            // Works on a copy and removes every entry that is the item or lies under it.
             List<IContainerItem<T>> items = new List<IContainerItem<T>>(_currentItems);
-            for (int i = 0; i < items.Count; i++)
-            {
-                if (items[i].ItemPath == item.ItemPath)
-                {
-                    items.RemoveAt(i);
-                    break;
-                }
-            }
+            items.RemoveAll(i => IsContainer(item.ItemPath, i.ItemPath));
             // Always reassigns, so CurrentItemsChanged fires even when the removed item was not
             // selected.
             SetCurrentItem(items.ToArray());
