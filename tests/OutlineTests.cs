@@ -85,15 +85,44 @@ namespace LineCounter.Tests
         public void WordBufferSplitsWordsWithPositionsAndKeepsLiteralsWhole()
         {
             var words = Words("int a=b;\n s = \"x { y\"; // c {\n");
-            Assert.Equal(new[] { "int", "a=b", ";", "s", "=", "\"x { y\"", ";" }, words.Take(7).Select(w => w.Code));
-            Assert.StartsWith("// c {", words[7].Code);
+            Assert.Equal(new[] { "int", "a", "=", "b", ";", "s", "=", "\"x { y\"", ";" }, words.Take(9).Select(w => w.Code));
+            Assert.StartsWith("// c {", words[9].Code);
             Assert.Equal("0,1,0", words[0].StartPosition.ToString());
             Assert.Equal("2,1,2", words[0].EndPosition.ToString());
-            Assert.Equal("10,2,1", words[3].StartPosition.ToString());
-            Assert.True(words[5].IsLiteral);
+            Assert.Equal("10,2,1", words[5].StartPosition.ToString());
             Assert.True(words[7].IsLiteral);
-            Assert.False(words[3].IsLiteral);
-            Assert.Equal(7, words[5].Characters);
+            Assert.True(words[9].IsLiteral);
+            Assert.False(words[5].IsLiteral);
+            Assert.Equal(7, words[7].Characters);
+        }
+
+        [Fact]
+        public void StringsEndAfterAnEvenRunOfBackslashesAndMayFollowEquals()
+        {
+            var words = Words("a = \"c:\\\\\"; b=\"\\\\\\\"\";");
+            Assert.Equal(new[] { "a", "=", "\"c:\\\\\"", ";", "b", "=", "\"\\\\\\\"\"", ";" }, words.Select(w => w.Code));
+
+            var outline = Outline(OutlineEngineFactory.CSharp, "e.cs", "class A {\n string s = \"c:\\\\\";\n string u=\"{0}\";\n struct S { }\n}\n");
+            Assert.Equal("S", TypeName(Assert.Single(Blocks(Assert.Single(Blocks(outline.Root))))));
+            var link = Assert.Single(Blocks(Outline(OutlineEngineFactory.Html, "e.html", "<a href=\"docs/x.html\">x</a>\n").Root));
+            Assert.Contains(link.Items, i => i.Value.Code == "\"docs/x.html\"");
+
+            var ex = Assert.Throws<CodeElementParseException>(() => Outline(OutlineEngineFactory.CSharp, "u.cs", "string s = \"abc;\n"));
+            Assert.Contains("cannot be parsed", ex.Message);
+        }
+
+        [Fact]
+        public void WordBufferWorksWithOneOrNoLiteralSyntax()
+        {
+            var quoted = new Syntax<char>(new SyntaxItem<char>(null, null, '\''),
+                new SyntaxItem<char>(null, null, 0, null, null, new NotEqualOperation<char>('\'')), new SyntaxItem<char>(null, null, '\''));
+            foreach (var buffer in new[] { new WordBuffer(new[] { ';' }, new[] { ' ' }, quoted), new WordBuffer(new[] { ';' }, new[] { ' ' }) })
+            {
+                foreach (char c in "a 'b c';")
+                    buffer.Buffer(c);
+                buffer.Buffer(' ');
+                Assert.Equal(buffer.LiteralSyntax.Count == 1 ? new[] { "a", "'b c'", ";" } : new[] { "a", "'b", "c'", ";" }, buffer.GetAll().Select(w => w.Code));
+            }
         }
 
         [Fact]
@@ -231,6 +260,14 @@ namespace LineCounter.Tests
             Assert.Same(a1, outline.FindElement(a.Name + System.IO.Path.DirectorySeparatorChar + a1.Name));
             Assert.Null(outline.FindElement("missing"));
             Assert.Null(outline.FindElement(a.Name + System.IO.Path.DirectorySeparatorChar + "missing"));
+
+            var parsed = Outline(OutlineEngineFactory.CSharp, "a.cs", "namespace A { class B { string s = \"x\"; } }");
+            var parsedClone = (CodeOutline)parsed.Clone();
+            Assert.Equal(parsed.ToString(true), parsedClone.ToString(true));
+            Assert.IsType<CodeRoot>(parsedClone.Root);
+            var clonedClass = Assert.Single(Blocks(Assert.Single(Blocks(parsedClone.Root))));
+            Assert.Equal("B", TypeName(clonedClass));
+            Assert.True(clonedClass.Items.Select(i => i.Value).OfType<Word>().Single(w => w.Code == "\"x\"").IsLiteral);
 
             outline.MoveToElement(a1);
             var clone = (CodeOutline)outline.Clone();

@@ -78,7 +78,7 @@ namespace Zendedex.Text.Outline
         }
 
         /// <summary>
-        /// Always returns true, even when the name is absent.
+        /// Returns false when the name is absent.
         /// </summary>
         public bool Remove(string name)
         {

@@ -72,8 +72,8 @@ namespace Zendedex.Text.Outline
         }
 
         /// <summary>
-        /// Only compares columns, so for an element spanning lines the result ignores the line
-        /// difference; start column 4 and end column 9 give 6.
+        /// Inclusive count of characters from the start to the end position, across lines: text
+        /// indexes 4 to 9 give 6.
         /// </summary>
         public int Characters
         {
@@ -129,17 +129,21 @@ namespace Zendedex.Text.Outline
         #endregion
 
         /// <summary>
-        /// The positions are shared with the source rather than copied, while each attribute is
-        /// cloned.
+        /// Each element clones as its own type. The positions are shared with the source rather
+        /// than copied (a statement takes them from its items), while each attribute is cloned.
         /// </summary>
         public override object Clone()
         {
-            CodeElement result = new CodeElement(this.Name);
+            CodeElement result = (CodeElement)Activator.CreateInstance(GetType());
+            result.Name = this.Name;
 
             result.Code = this.Code;
             result.ElementName = this.ElementName;
-            result.EndPosition = this.EndPosition;
-            result.StartPosition = this.StartPosition;
+            if (!(result is Statement))
+            {
+                result.EndPosition = this.EndPosition;
+                result.StartPosition = this.StartPosition;
+            }
 
             foreach (var item in this.Attributes)
             {

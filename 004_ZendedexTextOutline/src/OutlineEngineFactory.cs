@@ -71,9 +71,9 @@ namespace Zendedex.Text.Outline
         private static CodeOutlineEngline CreateCSharpEngine()
         {
             // Every separator becomes a word of its own even without blanks around it, so "{" and
-            // "}" reach the brace patterns as single words. "/" is left out, so comment starts are
-            // found only by the character syntaxes.
-            char[] separator = new char[] { '{', '}', '(', ')', '[', ']', '+', '-', '*', '%', ';', '<', '>', ':', '?', ',' };
+            // "}" reach the brace patterns as single words, and a quote right after "=" starts a
+            // literal. "/" is left out, so comment starts are found only by the character syntaxes.
+            char[] separator = new char[] { '{', '}', '(', ')', '[', ']', '+', '-', '*', '%', ';', '<', '>', ':', '?', ',', '=' };
             char[] blanks = new char[] { '\r', '\n', '\t', ' ' };
 
             #region create syntax
@@ -86,7 +86,7 @@ namespace Zendedex.Text.Outline
                 new SyntaxItem<char>(null, null, 0, null, null, 
                     new SyntaxItemOperations.SyntaxItemMatchOperation<char>[] { new OrOperation<char>(
                         new NotInOperation<char>(new char[]{'"','\n'}),
-                        new BackMatchOperation<char>(1, new EqualOperation<char>('\\'))
+                        new CustomOperation<char>(IsEscaped)
                     )}),
                 new SyntaxItem<char>(null, null, '"')
             });
@@ -263,8 +263,9 @@ namespace Zendedex.Text.Outline
         private static CodeOutlineEngline CreateHtmlEngine()
         {
             // Unlike the C# set, "/" and "!" are separators here, so "</", "/>" and "<!" split
-            // into the single words the HTML patterns expect. "," and "?" are dropped.
-            char[] separator = new char[] { '{', '}', '(', ')', '[', ']', '+', '-', '*', '%', ';', '<', '>', ':', '/', '!' };
+            // into the single words the HTML patterns expect. "," and "?" are dropped. "=" lets an
+            // attribute's quoted value start a literal.
+            char[] separator = new char[] { '{', '}', '(', ')', '[', ']', '+', '-', '*', '%', ';', '<', '>', ':', '/', '!', '=' };
             char[] blanks = new char[] { '\r', '\n', '\t', ' ' };
 
             #region create syntax
@@ -275,7 +276,7 @@ namespace Zendedex.Text.Outline
                 new SyntaxItem<char>(null, null, 0, null, null, 
                     new SyntaxItemOperations.SyntaxItemMatchOperation<char>[] { new OrOperation<char>(
                         new NotInOperation<char>(new char[]{'"','\n'}),
-                        new BackMatchOperation<char>(1, new EqualOperation<char>('\\'))
+                        new CustomOperation<char>(IsEscaped)
                     )}),
                 new SyntaxItem<char>(null, null, '"')
             });
@@ -345,6 +346,21 @@ namespace Zendedex.Text.Outline
             }));
             #endregion
             return engine;
+        }
+
+        /// <summary>
+        /// A character in a string is escaped only after an odd number of backslashes, so the
+        /// quote of "c:\\" ends the string while "\\\"" stays one literal.
+        /// </summary>
+        private static bool IsEscaped(char value, Syntax<char>.SyntaxValueProcessSession session, Syntax<char> syntax, out SessionError error)
+        {
+            int backslashes = 0;
+            for (int i = session.HistoryValues.Count - 2; i >= 0 && session.HistoryValues[i] == '\\'; i--)
+            {
+                backslashes++;
+            }
+            error = backslashes % 2 == 1 ? null : new SessionError(OperationErrorCodes.UnexpectedValue, Properties.Resources.ErrMsg_EqualOp_NotExpected.FormatString('\\'));
+            return error == null;
         }
 
         /// <summary>

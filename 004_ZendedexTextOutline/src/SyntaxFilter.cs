@@ -50,11 +50,12 @@ namespace Zendedex.Text.Outline
         }
 
         /// <summary>
-        /// Turns false both when one candidate remains and when none remain.
+        /// Turns false both when one candidate remains and when none remain; a fresh filter with
+        /// one candidate still needs a value to test it.
         /// </summary>
         public bool NeedsValue
         {
-            get { return candidates.Count > 1; }
+            get { return candidates.Count > 1 || candidates.Count == 1 && inputValues.Count == 0; }
         }
 
         public SessionBase FilteredSyntaxSession

@@ -22,6 +22,13 @@ namespace Zendedex.Text.Outline
             set;
         }
 
+        public override object Clone()
+        {
+            Word result = (Word)base.Clone();
+            result.IsLiteral = this.IsLiteral;
+            return result;
+        }
+
         #region IEquatable<Word> Members
 
         /// <summary>

@@ -85,7 +85,7 @@ namespace Zendedex.Text.Outline {
 							return;
 						case HandleResult.Failed:
 							// syntax error happens here.
-							throw new Exception(string.Format("The code \"{0}\"(line {1} column {2}) cannot be parsed. \r\n\r\nError:\r\n{3}", c, positionTracker.CurrentLineNo, positionTracker.CurrentColumnIndex, currentSyntaxSession.Error == null ? "No message." : currentSyntaxSession.Error.Message));
+							throw new CodeElementParseException(string.Format("The code \"{0}\"(line {1} column {2}) cannot be parsed. \r\n\r\nError:\r\n{3}", c, positionTracker.CurrentLineNo, positionTracker.CurrentColumnIndex, currentSyntaxSession.Error == null ? "No message." : currentSyntaxSession.Error.Message));
 					}
 
 					if (currentSyntaxSession.Obsoleted) {
@@ -169,7 +169,8 @@ namespace Zendedex.Text.Outline {
 				literalSyntaxFilter = LiteralSyntax.GetFilter();
 			}
 
-			if (!literalSyntaxFilter.Filter(c)) {
+			// A filter with no candidate needs no value and is not asked.
+			if (!literalSyntaxFilter.NeedsValue || !literalSyntaxFilter.Filter(c)) {
 				foundSyntax = literalSyntaxFilter.FilteredSyntax;
 				foundSyntaxSession = literalSyntaxFilter.FilteredSyntaxSession;
 				notProcessedValues = literalSyntaxFilter.GetNotPrecessedValues();
