@@ -95,6 +95,40 @@ namespace LineCounter.Tests
         }
     }
 
+    public class FileTreeViewChangeTests
+    {
+        static string[] Texts(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+        }
+
+        [Fact]
+        public void TreeFollowsChangesAtTheRootAndUnderAddedFolders()
+        {
+            var manager = new ContainerItemManager<LocalFile>("|");
+            var top = manager.Root.Items.AddNew("top", new LocalDirectory("/top"));
+            var tree = new FileTreeView();
+            using (Ui.Host(tree))
+            {
+                tree.ShowManagerItems(manager);
+                var other = manager.Root.Items.AddNew("other", new LocalDirectory("/other"));
+                Assert.Equal(new[] { "top", "other" }, Texts(tree.Nodes));
+
+                var file = other.Items.AddNew("g.cs", new LocalFile("/other/g.cs"), false);
+                manager.MoveItem(file, top);
+                Assert.Empty(Texts(tree.Nodes["top"].Nodes));
+
+                top.Items.AddNew("new", new LocalDirectory("/top/new")).Items.AddNew("x", new LocalDirectory("/top/new/x"));
+                var added = tree.Nodes["top"].Nodes["new"];
+                added.Expand();
+                Assert.Equal(new[] { "x" }, Texts(added.Nodes));
+
+                manager.RemoveItem(other);
+                Assert.Equal(new[] { "top" }, Texts(tree.Nodes));
+            }
+        }
+    }
+
     public class FileListTests
     {
         [Fact]
@@ -178,6 +212,80 @@ namespace LineCounter.Tests
                     Assert.Equal(new[] { "a.cs", "sub" }, Ui.Rows(view).OrderBy(n => n));
                     list.RemoveAllFiles();
                     Assert.Empty(Ui.Rows(view));
+                }
+            }
+        }
+
+        [Fact]
+        public void VirtualRowsGetIconsAndAreSelectedAndOpenedByIndex()
+        {
+            using (var folder = new TempFolder())
+            {
+                folder.Write("a.cs", "a");
+                folder.Write("sub/b.cs", "b");
+                var top = new ContainerItem<LocalFile>(new LocalDirectory(folder.Path), true, "top");
+                new LocalFileListManager(false).Root.Items.Add(top);
+                top.Items.LateLoadEnabled = true;
+
+                var list = new FileList { ImageList = new ImageList(), ShowFileIcon = true };
+                var view = Ui.List(list);
+                using (Ui.Host(list))
+                {
+                    list.ShowDirectory(top, true);
+                    Assert.True(view.VirtualMode);
+                    Assert.NotEqual("", view.Items[0].ImageKey);
+                    Assert.NotEmpty(list.ImageList.Images);
+                    list.ShowFileIcon = false;
+                    list.ShowFileIcon = true;
+
+                    Ui.Raise(view, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.A));
+                    Assert.Equal(2, view.SelectedIndices.Count);
+
+                    view.SelectedIndices.Clear();
+                    view.SelectedIndices.Add(Array.IndexOf(Ui.Rows(view), "a.cs"));
+                    Ui.Raise(view, "OnItemActivate", EventArgs.Empty);
+                    Assert.Equal(new[] { "a.cs", "sub" }, Ui.Rows(view).OrderBy(n => n));
+                }
+            }
+        }
+
+        [Fact]
+        public void ManagerModeOpensTheActivatedRowsOwnItem()
+        {
+            using (var folder = new TempFolder())
+            {
+                folder.Write("shapes.cs", "s");
+                folder.Write("sub/b.cs", "b");
+                folder.Write("web/c.html", "c");
+                var manager = new LocalFileListManager(false);
+                var top = new ContainerItem<LocalFile>(new LocalDirectory(folder.Path), true, "top");
+                manager.Root.Items.Add(top);
+                top.Items.LateLoadEnabled = true;
+                var plain = manager.Root.Items.AddNew("plain", new LocalDirectory("/plain"));
+                plain.Items.AddNew("one", new LocalDirectory("/plain/one"));
+                plain.Items.AddNew("two", new LocalDirectory("/plain/two"));
+
+                var list = new FileList();
+                var view = Ui.List(list);
+                using (Ui.Host(list))
+                {
+                    list.ShowManagerCurrentDirectory(manager);
+                    manager.CurrentItem = top;
+                    view.SelectedIndices.Add(Array.IndexOf(Ui.Rows(view), "shapes.cs"));
+                    Ui.Raise(view, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                    view.Items[Array.IndexOf(Ui.Rows(view), "sub")].Selected = true;
+                    Ui.Raise(view, "OnItemActivate", EventArgs.Empty);
+                    Assert.Same(top.Items["sub"], manager.CurrentItem);
+
+                    manager.CurrentItem = plain;
+                    Assert.Equal(new[] { "..", "one", "two" }, Ui.Rows(view));
+                    view.Items[2].Selected = true;
+                    Ui.Raise(view, "OnItemActivate", EventArgs.Empty);
+                    Assert.Same(plain.Items["two"], manager.CurrentItem);
+                    manager.CurrentItem = plain;
+                    view.Items[0].Selected = true;
+                    Ui.Raise(view, "OnItemActivate", EventArgs.Empty);
+                    Assert.Same(manager.Root, manager.CurrentItem);
                 }
             }
         }

@@ -299,46 +299,50 @@ namespace Zendedex.UI.Controls
         {
             // Only built parents are updated; others pick up the change when they expand. The
             // lookup may build children along the path.
-            ContainerItemNode oldNode = FindNodeWithPath(e.OriginalParent.ItemPath, Manager.ItemPathSeparator);
-            if(oldNode != null)
+            TreeNodeCollection oldNodes = FindBuiltSubNodesWithPath(e.OriginalParent.ItemPath);
+            if(oldNodes != null)
             {
-                if(oldNode.SubItemContent == SubItemContent.RealItems)
-                {
-                    oldNode.Nodes.RemoveByKey(e.Item.Name);
-                }
+                oldNodes.RemoveByKey(e.Item.Name);
             }
         }
 
         void manager_ItemMoved(object sender, ContainerItemMoveEventArgs<T> e)
         {
-            ContainerItemNode oldNode = FindNodeWithPath(e.OriginalParent.ItemPath, Manager.ItemPathSeparator);
-            if (oldNode != null)
+            TreeNodeCollection oldNodes = FindBuiltSubNodesWithPath(e.OriginalParent.ItemPath);
+            if (oldNodes != null)
             {
-                if (oldNode.SubItemContent == SubItemContent.RealItems)
-                {
-                    oldNode.Nodes.RemoveByKey(e.Item.Name);
-                }
+                oldNodes.RemoveByKey(e.Item.Name);
             }
-            // The node is appended last, whatever the item's position among its siblings.
-            ContainerItemNode newNode = FindNodeWithPath(e.Item.Parent.ItemPath, Manager.ItemPathSeparator);
-            if (newNode != null)
-            {
-                if (newNode.SubItemContent == SubItemContent.RealItems)
-                {
-                    newNode.Nodes.Add(CreateTreeNode(e.Item, NodeDefaultText));
-                }
-            }
+            // The node is appended as an added item's is, last whatever the item's position among
+            // its siblings.
+            manager_ItemAdded(sender, new ContainerItemActionEventArgs<T>(e.Item, ContainerItemAction.Move));
         }
 
         void manager_ItemAdded(object sender, ContainerItemActionEventArgs<T> e)
         {
-            ContainerItemNode parentNode = FindNodeWithPath(e.Item.Parent.ItemPath, Manager.ItemPathSeparator);
-            if (parentNode != null && parentNode.SubItemContent == SubItemContent.RealItems && GetSubItems(e.Item.Parent).Contains(e.Item) && EnsureAppending(e.Item))
+            TreeNodeCollection parentNodes = FindBuiltSubNodesWithPath(e.Item.Parent.ItemPath);
+            if (parentNodes != null && GetSubItems(e.Item.Parent).Contains(e.Item) && EnsureAppending(e.Item))
             {
-                TreeNode node = CreateTreeNode(e.Item, NodeDefaultText);
-                parentNode.Nodes.Add(node);
+                ContainerItemNode node = CreateTreeNode(e.Item, NodeDefaultText);
+                parentNodes.Add(node);
                 OnFormatContainerItem(this, new ContainerItemTreeNodeEventArgs<T>(e.Item, node));
+                // Like a node built on expand, it gets a placeholder when it has children.
+                AppendMockdSubItems(e.Item, node);
             }
+        }
+
+        /// <summary>
+        /// The child nodes of the item at the path when they are built, else null. Without
+        /// ShowFirstLevelItem the root's children are the tree's own Nodes.
+        /// </summary>
+        TreeNodeCollection FindBuiltSubNodesWithPath(string path)
+        {
+            if (!ShowFirstLevelItem && Manager.IsRoot(path))
+            {
+                return Nodes;
+            }
+            ContainerItemNode node = FindNodeWithPath(path, Manager.ItemPathSeparator);
+            return node != null && node.SubItemContent == SubItemContent.RealItems ? node.Nodes : null;
         }
 
         void manager_CurrentItemsChanged(object sender, EventArgs e)

@@ -51,9 +51,9 @@ namespace Zendedex.UI.Controls {
 
 			this.listView_FileList.BeginUpdate();
 			// Every item in the list must be a FileListItem, or this cast throws
-			// InvalidCastException.
-			foreach (FileListItem item in this.listView_FileList.Items) {
-				item.UpdateData();
+			// InvalidCastException. Rows are taken by index, as a list in virtual mode allows.
+			for (int i = 0; i < this.listView_FileList.Items.Count; i++) {
+				((FileListItem)this.listView_FileList.Items[i]).UpdateData();
 			}
 			this.listView_FileList.EndUpdate();
 		}
@@ -169,8 +169,8 @@ namespace Zendedex.UI.Controls {
 			this.directory.Items.EnsureLoaded(e.ItemIndex,1);
 			//创建一个显示项
 			FileListItem item = new FileListItem(this.directory.Items[e.ItemIndex]);
-			//更新项目数据
-			item.UpdateData();
+			//更新项目数据（图标取自本控件的图像列表，此时该项尚未加入列表）
+			item.UpdateData(this.listView_FileList.SmallImageList);
 			//设置项目为该显示项
 			e.Item = item;
 		}
@@ -347,7 +347,9 @@ namespace Zendedex.UI.Controls {
 		}
 
 		public void SelectAllItems() {
-			foreach(ListViewItem item in this.listView_FileList.Items) {
+			// Rows are taken by index, as a list in virtual mode allows.
+			for(int i = 0; i < this.listView_FileList.Items.Count; i++) {
+				ListViewItem item = this.listView_FileList.Items[i];
 				if(!item.Selected) {
 					item.Selected = true;
 				}
@@ -381,8 +383,8 @@ namespace Zendedex.UI.Controls {
 					int index = this.listView_FileList.SelectedIndices[0];
 					//得到该项
 					var selected = this.directory.Items[index];
-					//如果存在该项则显示改项
-					if(selected != null) {
+					//如果该项是目录则显示改项
+					if(selected != null && selected.Value is LocalDirectory) {
 						this.ShowDirectory(selected,true);
 					}
 				} //非虚拟模式
@@ -403,11 +405,15 @@ namespace Zendedex.UI.Controls {
 					}
 				}
 			} //目录项显示模式，去到一个所选目录
-			else {
+			else if(this.listView_FileList.VirtualMode) {
 				//获得第一个选择的项的索引
 				int index = this.listView_FileList.SelectedIndices[0];
 				//取得项的
 				this.manager.CurrentItem = this.directory.Items[index];
+			} //非虚拟模式下行可能已删除或前有'..'，取该行自己的项
+			else {
+				var item = this.listView_FileList.SelectedItems[0] as FileListItem;
+				this.manager.CurrentItem = item.File.Name == ".." ? this.directory.Parent : item.File;
 			}
 		}
 

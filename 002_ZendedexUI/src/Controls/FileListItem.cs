@@ -47,7 +47,10 @@ namespace Zendedex.UI.Controls
 
         #endregion
 
-        public void UpdateData()
+        /// <summary>
+        /// A row not yet in a ListView, such as a virtual row, takes its icon from imageList.
+        /// </summary>
+        public void UpdateData(ImageList imageList = null)
         {
             // Using the item path as Name lets the ListView find the row by key.
             this.Name = File.ItemPath;
@@ -68,27 +71,27 @@ namespace Zendedex.UI.Controls
 
                 SubItems.Add(isFile ? new FileInfo(File.Value.FileFullName).Length.ToString() : string.Empty);
 
-                ApplyFileIcon(File.Value);
+                ApplyFileIcon(File.Value, imageList ?? ImageList);
             }
         }
 
-        void ApplyFileIcon(LocalFile file)
+        void ApplyFileIcon(LocalFile file, ImageList imageList)
         {
             string filePath = file.FileFullName;
 
-            // ImageList comes from the owning ListView. A row not yet added to one gets its icon
-            // on a later UpdateData.
-            if (ImageList != null)
+            // ImageList comes from the owning ListView unless one is given. A row not yet added to
+            // one and given none gets its icon on a later UpdateData.
+            if (imageList != null)
             {
                 Zendedex.Utilities.FileHelper.ShellFileInfo fileInfo = FileHelper.GetShellFileInfo(filePath, FileHelper.IconSize.Small);
 
                 // Images are keyed by the shell's system image list index, so files sharing an
                 // icon share one entry, added once.
-                if (!ImageList.Images.ContainsKey(fileInfo.SystemImageListIndex.ToString()))
+                if (!imageList.Images.ContainsKey(fileInfo.SystemImageListIndex.ToString()))
                 {
                     fileInfo = FileHelper.GetShellFileInfo(filePath, FileHelper.IconSize.Large);
 
-                    ImageList.Images.Add(fileInfo.SystemImageListIndex.ToString(), fileInfo.Icon);
+                    imageList.Images.Add(fileInfo.SystemImageListIndex.ToString(), fileInfo.Icon);
                 }
 
                 ImageKey = fileInfo.SystemImageListIndex.ToString();
