@@ -29,6 +29,16 @@ namespace LineCounter.Tests
         public string Title { get; set; }
     }
 
+    public class Book
+    {
+        [ShowInColumn(true), DisplayOrder(2)]
+        public string Title { get; set; }
+        [ShowInColumn(true), DisplayOrder(1)]
+        public int Pages { get; set; }
+        [ShowInColumn(true), DisplayOrder(3)]
+        public string Author { get; set; }
+    }
+
     public class TypedDataListTests
     {
         [Fact]
@@ -55,6 +65,9 @@ namespace LineCounter.Tests
                 Assert.Equal(new[] { "Title" }, list.Columns.Cast<ColumnHeader>().Select(c => c.Name));
                 Assert.Equal("t", list.Items[0].Text);
                 Assert.Single(list.GetData().Cast<object>());
+
+                list.DataType = typeof(Book);
+                Assert.Equal(new[] { "Pages", "Title", "Author" }, list.Columns.Cast<ColumnHeader>().Select(c => c.Name));
             }
         }
     }
@@ -111,6 +124,14 @@ namespace LineCounter.Tests
         }
     }
 
+    class PluginDescriptor : TestDescriptor
+    {
+        public override IDictionary<string, string> GetOptionsPagesInfo()
+        {
+            return new Dictionary<string, string> { { "Plugins|List", "List" }, { "Plugins", "Plugins" } };
+        }
+    }
+
     public class OptionsFormTests
     {
         static void Click(Form form, string button)
@@ -141,6 +162,21 @@ namespace LineCounter.Tests
             Assert.Equal(1, descriptor.Made["Editor|Font"].Applied);
             Assert.Equal(1, descriptor.Saved);
             Assert.True(closed);
+        }
+
+        [Fact]
+        public void OkGivesDialogResultOkAndContainerNodesShowTheirNameOnce()
+        {
+            var form = new OptionsForm();
+            form.AddOptions(new TestDescriptor());
+            form.AddOptions(new PluginDescriptor());
+            var tree = (TreeView)form.Controls.Find("treeView", true).Single();
+            Assert.Equal("Editor", tree.Nodes["Editor"].Text);
+            Assert.Equal(new[] { "General", "Editor", "Plugins" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal(new[] { "List" }, tree.Nodes["Plugins"].Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+            form.Shown += (s, e) => Click(form, "button_Ok");
+            Assert.Equal(DialogResult.OK, form.ShowDialog());
         }
 
         [Fact]
@@ -279,6 +315,28 @@ namespace LineCounter.Tests
                 Assert.False(splitter.Panel1.Visible);
             }
         }
+
+        [Fact]
+        public void ASplitterClickOpensTheDetailedPanelInsideTheControl()
+        {
+            var splitter = new ImageSplitterPanel { DeatiledPanel = Zendedex.UI.Controls.SplitterPanel.Panel2 };
+            using (Ui.Host(splitter))
+            {
+                // A click on the splitter: pressed and released in place, then clicked.
+                var bar = splitter.Controls["splitter"];
+                var press = new MouseEventArgs(MouseButtons.Left, 1, 10, 1, 0);
+                Ui.Raise(bar, "OnMouseDown", press);
+                Ui.Raise(bar, "OnMouseUp", press);
+                Ui.Raise(bar, "OnClick", EventArgs.Empty);
+                for (int i = 0; i < 10 || i < 100 && !splitter.Panel2.Visible; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(20);
+                }
+                Assert.True(splitter.Panel2.Visible);
+                Assert.True(splitter.ClientRectangle.Contains(splitter.Panel2.Bounds), splitter.Panel2.Bounds + " in " + splitter.ClientRectangle);
+            }
+        }
     }
 
     public class TestView : IView
@@ -298,6 +356,10 @@ namespace LineCounter.Tests
         public int Initialized;
         protected override void InitializeView() { Initialized++; }
     }
+
+    public class DerivedView : TestView { }
+
+    class DerivedPresenter : PresenterBase<DerivedView> { }
 
     public class PresenterTests
     {
@@ -320,6 +382,9 @@ namespace LineCounter.Tests
             Assert.Throws<ArgumentNullException>(() => presenter.SetView(null));
             presenter.Dispose();
             Assert.True(second.Disposed);
+
+            Assert.IsType<DerivedView>(((IPresenter)presenter).SetView<DerivedView>());
+            Assert.Throws<ArgumentException>(() => ((IPresenter)new DerivedPresenter()).SetView<TestView>());
         }
     }
 

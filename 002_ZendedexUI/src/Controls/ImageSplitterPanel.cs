@@ -159,10 +159,14 @@ namespace Zendedex.UI.Controls
             }
             if (DetailedPanelExpended)
             {
+                // Its size is kept: under Mono a click on the splitter sizes the hidden panel
+                // down to nothing, and it would then open out of sight.
+                detailPanelExpendedSize = panel.Size;
                 panel.Visible = false;
             }
             else
             {
+                panel.Size = detailPanelExpendedSize;
                 panel.Visible = true;
             }
             // The flag is flipped after the visibility change so that it always matches what is

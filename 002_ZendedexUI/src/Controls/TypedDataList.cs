@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using Zendedex.Utilities;
 
@@ -284,7 +285,7 @@ namespace Zendedex.UI.Controls{
 			Columns.Clear();
 			if (propertyDescriptors == null) return;
 
-			List<ColumnHeader> lst = new List<ColumnHeader>();
+			List<KeyValuePair<int, ColumnHeader>> lst = new List<KeyValuePair<int, ColumnHeader>>();
 			foreach (PropertyDescriptor pd in propertyDescriptors){
 				//Create new Column corresponse to every Property
 				ColumnHeader columnHeader = new ColumnHeader();
@@ -297,23 +298,18 @@ namespace Zendedex.UI.Controls{
 					columnHeader.Text = columnInfo.DisplayName;
 					columnHeader.Name = pd.Name;
 
-					// A column without an order gets 0 and is put first; later ones keep property
-					// order, so with order 0, 2, 0 the last 0 is moved to the front.
-					columnHeader.DisplayIndex = columnInfo.DisplayIndex ?? 0;
-
 					if(columnInfo.Width.HasValue)
 						columnHeader.Width = columnInfo.Width.Value;
 
-					//Sorting
-					if (columnHeader.DisplayIndex == 0)
-						lst.Insert(0, columnHeader);
-					else
-						lst.Add(columnHeader);
+					//Sorting: a column without an order counts as 0 and comes first; the stable
+					//sort below keeps property order among equal orders.
+					lst.Add(new KeyValuePair<int, ColumnHeader>(columnInfo.DisplayIndex ?? 0, columnHeader));
 				}
 			}
 
+			// Added in their order, since Mono drops a DisplayIndex set before a column is added.
 			if (lst.Count > 0)
-				Columns.AddRange(lst.ToArray());
+				Columns.AddRange(lst.OrderBy(p => p.Key).Select(p => p.Value).ToArray());
 		}
 
 		/// <summary>

@@ -93,8 +93,17 @@ namespace Zendedex.UI.Forms.Options
         /// <returns></returns>
         private TreeNode CreateNode(string path)
         {
-            TreeNode node = new TreeNode();
+            // A node made earlier for the path, such as the container of a page listed before
+            // it, is used again.
+            TreeNode node = GetNode(path);
+            if (node != null)
+            {
+                return node;
+            }
+            node = new TreeNode();
             node.Name = path;
+            // A container node shows the last part of its path; AddOptions sets a page's text.
+            node.Text = path.Substring(path.LastIndexOf(NodePathSeperator) + 1);
             string containerName = GetContainerName(path);
             if (string.IsNullOrEmpty(containerName))
             {
@@ -240,6 +249,7 @@ namespace Zendedex.UI.Forms.Options
             {
                 MessageBox.Show("Some changes won't take effect until next time you start the application.");
             }
+            DialogResult = DialogResult.OK;
             Close();
         }
 

@@ -90,7 +90,7 @@ namespace Zendedex.ObjectModel.UI
 
         TIView IPresenter.SetView<TIView>()
         {
-            if (typeof(TView).IsSubclassOf(typeof(TView)) || typeof(TView).Equals(typeof(TView)))
+            if (typeof(TIView).IsSubclassOf(typeof(TView)) || typeof(TIView).Equals(typeof(TView)))
             {
                 TIView result = Activator.CreateInstance<TIView>();
 
