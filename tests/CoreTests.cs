@@ -159,7 +159,7 @@ namespace LineCounter.Tests
 
     public class FileModelTests
     {
-        static IContainerItem<LocalFile> Import(LocalFileListManager manager, string path)
+        internal static IContainerItem<LocalFile> Import(LocalFileListManager manager, string path)
         {
             var item = new ContainerItem<LocalFile>(new LocalDirectory(path), true, "top");
             manager.Root.Items.Add(item);

@@ -185,9 +185,7 @@ namespace LineCounter.Tests
                 folder.Write("sub/b.cs", "b");
                 folder.Write("sub/c.cs", "c");
                 var manager = new LocalFileListManager(false);
-                var top = new ContainerItem<LocalFile>(new LocalDirectory(folder.Path), true, "top");
-                manager.Root.Items.Add(top);
-                top.Items.LateLoadEnabled = true;
+                var top = FileModelTests.Import(manager, folder.Path);
 
                 var list = new FileList();
                 var view = Ui.List(list);
@@ -223,9 +221,7 @@ namespace LineCounter.Tests
             {
                 folder.Write("a.cs", "a");
                 folder.Write("sub/b.cs", "b");
-                var top = new ContainerItem<LocalFile>(new LocalDirectory(folder.Path), true, "top");
-                new LocalFileListManager(false).Root.Items.Add(top);
-                top.Items.LateLoadEnabled = true;
+                var top = FileModelTests.Import(new LocalFileListManager(false), folder.Path);
 
                 var list = new FileList { ImageList = new ImageList(), ShowFileIcon = true };
                 var view = Ui.List(list);
@@ -258,9 +254,7 @@ namespace LineCounter.Tests
                 folder.Write("sub/b.cs", "b");
                 folder.Write("web/c.html", "c");
                 var manager = new LocalFileListManager(false);
-                var top = new ContainerItem<LocalFile>(new LocalDirectory(folder.Path), true, "top");
-                manager.Root.Items.Add(top);
-                top.Items.LateLoadEnabled = true;
+                var top = FileModelTests.Import(manager, folder.Path);
                 var plain = manager.Root.Items.AddNew("plain", new LocalDirectory("/plain"));
                 plain.Items.AddNew("one", new LocalDirectory("/plain/one"));
                 plain.Items.AddNew("two", new LocalDirectory("/plain/two"));
