@@ -161,6 +161,9 @@ namespace LineCounter.Tests
                     view.Items[1].Selected = true;
                     Ui.Raise(view, "OnItemActivate", EventArgs.Empty);
                     Assert.Equal(new[] { "..", "a.cs", "b.txt" }, Ui.Rows(view));
+                    Assert.Empty(view.SelectedIndices);
+                    Ui.Raise(view, "OnItemActivate", EventArgs.Empty);
+                    Assert.Equal(new[] { "..", "a.cs", "b.txt" }, Ui.Rows(view));
                     list.GoUp();
                     Assert.Equal(new[] { "..", "sub" }, Ui.Rows(view));
 

@@ -375,6 +375,10 @@ namespace Zendedex.UI.Controls {
 		}
 		//准备显示某一目录项（可能是文件）
 		private void listView_FileList_ItemActivate(object sender,EventArgs e) {
+			//没有选中项时不打开任何项
+			if(this.listView_FileList.SelectedIndices.Count == 0) {
+				return;
+			}
 			//非目录项显示模式，即显示文件夹的内容
 			if(!this.isManagerMode) {
 				//处于虚拟模式
