@@ -118,6 +118,10 @@ namespace LineCounter.Tests
             var s = new ContainerItem<string>("S", true, "s");
             var c = s.Items.AddNew("c", "C");
             Assert.Equal("s/c", c.ItemPath.Replace('\\', '/'));
+            var d = c.Items.AddNew("d", "D");
+            Assert.Equal("s/c/d", d.ItemPath.Replace('\\', '/'));
+            s.Parent = new ContainerItem<string>("P", true, "p");
+            Assert.Equal("p/s/c/d", d.ItemPath.Replace('\\', '/'));
             manager.Root.Items.Insert(0, s);
             Assert.Same(manager, c.Manager);
             Assert.Equal("$root$/s/c", c.ItemPath);
@@ -133,6 +137,8 @@ namespace LineCounter.Tests
             Assert.Equal(new[] { "a" }, Names(manager.Root.Items));
             Assert.Equal("A", manager.GetItem("$root$\\a").Value);
             Assert.Single(((ContainerItemManager<string>)manager.Clone()).Root.Items);
+            Assert.False(manager.Root.Items.Remove(new ContainerItem<string>("other", true, "a")));
+            Assert.Equal("A", manager.Root.Items["a"].Value);
 
             var collection = new NamedObjectCollection<LocalFile>();
             collection.Add(new LocalFile("/x/b"));
@@ -181,6 +187,8 @@ namespace LineCounter.Tests
                 Assert.False(top.Items.LateLoadFinished);
                 var file = manager.GetItem("$root$|top|sub|b.cs");
                 Assert.Equal(Path.Combine(folder.Path, "sub", "b.cs"), file.Value.FileFullName);
+                file.Value.FileFullName = Path.Combine(folder.Path, "sub", "c.cs");
+                Assert.Equal("c.cs", file.Value.Name);
                 Assert.IsType<LocalDirectory>(top.Items["sub"].Value);
                 Assert.False(top.Items.LateLoadFinished);
                 Assert.Equal(new[] { "a.cs", "sub" }, top.Items.Select(i => i.Name));
@@ -315,6 +323,10 @@ namespace LineCounter.Tests
             string key;
             Assert.False(dictionary.TryGetKey("v2", out key));
             Assert.Equal("k2", dictionary.GetKey("v3"));
+            Assert.Throws<ArgumentException>(() => dictionary["k2"] = "v1");
+            dictionary["k1"] = "v1";
+            Assert.Equal("v3", dictionary["k2"]);
+            Assert.Equal("k1", dictionary.GetKey("v1"));
 
             dictionary["k4"] = null;
             Assert.True(dictionary.Remove("k4"));

@@ -114,6 +114,10 @@ namespace Zendedex.Collections
             }
             set
             {
+                TKey valueKey;
+                // As in Add, a value may map from one key only; the maps are left untouched.
+                if (value != null && valueKeyDic.TryGetValue(value, out valueKey) && !EqualityComparer<TKey>.Default.Equals(valueKey, key))
+                    throw new ArgumentException("The value exists.", "value");
                 TValue oldValue;
                 // Null values never enter the reverse map because Dictionary rejects null keys, so
                 // only non-null old values need unmapping there.

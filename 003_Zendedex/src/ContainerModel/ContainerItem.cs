@@ -55,6 +55,9 @@ namespace Zendedex.ContainerModel
         {
             get
             {
+                // The parent's path is read first, so a rename or move higher up rebuilds it and
+                // bumps its version before that version is compared below.
+                string parentItemPath = Parent == null ? null : Parent.ItemPath;
                 // The && binds tighter than ||. The parent-version test applies only when a parent
                 // is set. It also catches renames higher up the tree, because each rebuild bumps
                 // this node's version for its children.
@@ -66,11 +69,11 @@ namespace Zendedex.ContainerModel
                         {
                             // With no manager, the normal file-system separator is used to join
                             // the parent path and the name.
-                            itemPathCache = Path.Combine(Parent.ItemPath, Name);
+                            itemPathCache = Path.Combine(parentItemPath, Name);
                         }
                         else
                         {
-                            itemPathCache = Manager.CombineItemPath(Parent.ItemPath, Name);
+                            itemPathCache = Manager.CombineItemPath(parentItemPath, Name);
                         }
                         CurrentSyncParentItemPathVersion = Parent.ItemPathVersion;
                     }

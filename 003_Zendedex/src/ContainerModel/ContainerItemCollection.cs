@@ -240,6 +240,10 @@ namespace Zendedex.ContainerModel
         {
             EnsureAllowWrite();
 
+            // An item not held here is left alone, so a same-named item keeps its index entry.
+            if (!items.Contains(item))
+                return false;
+
             itemNames.Remove(item.Name);
 
             items.Remove(item);
@@ -249,7 +253,6 @@ namespace Zendedex.ContainerModel
 
             ConfigurateRemovedItem(item);
 
-            // Reports true even when the item was not in the collection.
             return true;
         }
 

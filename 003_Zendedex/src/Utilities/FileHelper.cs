@@ -157,8 +157,10 @@ namespace Zendedex.Utilities
                 try
                 {
                     // Without SHGFI_ICON the handle is zero, which Icon.FromHandle rejects, so
-                    // Icon stays null when IconSize.None is asked for.
-                    this._icon = Icon.FromHandle(source.hIcon);
+                    // Icon stays null when IconSize.None is asked for. Icon.FromHandle doesn't own
+                    // the shell's handle, so the icon is copied and the handle destroyed.
+                    this._icon = (Icon)Icon.FromHandle(source.hIcon).Clone();
+                    ShellGetFileInfo.DestroyIcon(source.hIcon);
                 }
                 catch
                 {
@@ -238,6 +240,12 @@ namespace Zendedex.Utilities
                 ref SHFILEINFO psfi,
                 UInt32 cbSizeFileInfo,
                 UInt32 uFlags);
+
+            /// <summary>
+            /// 销毁图标句柄。
+            /// </summary>
+            [DllImport("user32.dll", EntryPoint = "DestroyIcon")]
+            public static extern bool DestroyIcon(IntPtr hIcon);
 
             public static SHFILEINFO GetFileInfo(string path, IconSize iconSize)
             {

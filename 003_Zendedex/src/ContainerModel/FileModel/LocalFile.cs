@@ -9,6 +9,7 @@ namespace Zendedex.ContainerModel.FileModel
     public class LocalFile : INamedObject
     {
         private string _fileName;
+        private string _fileFullName;
 
         /// <summary>
         /// Initialize an instance of LocalFile with full path
@@ -29,7 +30,7 @@ namespace Zendedex.ContainerModel.FileModel
             get
             {
                 // The short name is derived lazily. An explicit FileName set earlier takes
-                // precedence over the path.
+                // precedence over the path until a new path is set.
                 if (this._fileName == null)
                 {
                     _fileName = GetFileName(this.FileFullName);
@@ -43,7 +44,12 @@ namespace Zendedex.ContainerModel.FileModel
         /// <summary>
         /// The full name(path) of this file
         /// </summary>
-        public string FileFullName { get; set; }
+        public string FileFullName
+        {
+            get { return this._fileFullName; }
+            // A new path drops the short name kept for the old one.
+            set { this._fileFullName = value; this._fileName = null; }
+        }
 
         /// <summary>
         /// Calculate initial FileShortName with full path
