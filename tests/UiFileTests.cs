@@ -91,6 +91,37 @@ namespace LineCounter.Tests
 
                 manager.Reset();
                 Assert.Equal(0, tree.Nodes.Count);
+
+                tree.ShowManagerItems(manager);
+                tree.ShowItem(null, 1);
+                manager.Root.Items.AddNew("later", new LocalDirectory("/later"));
+                Assert.Equal(0, tree.Nodes.Count);
+            }
+        }
+
+        [Fact]
+        public void ContainerItemTreeViewBuildsATreeForEachItemType()
+        {
+            var strings = new ContainerItemManager<string>();
+            var view = new ContainerItemTreeView();
+            using (Ui.Host(view))
+            {
+                view.ShowManager(strings);
+                var first = (ContainerItemTreeViewCore<string>)view.Controls[0];
+                view.ShowManager(new ContainerItemManager<int>());
+                Assert.True(first.IsDisposed);
+                Assert.IsType<ContainerItemTreeViewCore<int>>(Assert.Single(view.Controls.Cast<Control>()));
+            }
+
+            var context = System.ComponentModel.LicenseManager.CurrentContext;
+            System.ComponentModel.LicenseManager.CurrentContext = new System.ComponentModel.Design.DesigntimeLicenseContext();
+            try
+            {
+                Assert.IsType<TreeView>(Assert.Single(new ContainerItemTreeView().Controls.Cast<Control>()));
+            }
+            finally
+            {
+                System.ComponentModel.LicenseManager.CurrentContext = context;
             }
         }
     }
@@ -211,6 +242,13 @@ namespace LineCounter.Tests
                     list.GoUp();
                     Assert.Same(top, manager.CurrentItem);
                     Assert.Equal(new[] { "a.cs", "sub" }, Ui.Rows(view).OrderBy(n => n));
+                    list.ShowFiles(new[] { top.Items["a.cs"] }, false);
+                    Assert.Equal(new[] { "a.cs" }, Ui.Rows(view));
+                    manager.CurrentItem = top.Items["sub"];
+                    Assert.Equal(new[] { "b.cs", "c.cs" }, Ui.Rows(view).OrderBy(n => n));
+                    var key = typeof(ListView).GetField("RetrieveVirtualItemEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                    var handlers = (System.ComponentModel.EventHandlerList)typeof(System.ComponentModel.Component).GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                    Assert.Single(handlers[key].GetInvocationList());
                     list.RemoveAllFiles();
                     Assert.Empty(Ui.Rows(view));
                 }

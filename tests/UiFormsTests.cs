@@ -94,7 +94,21 @@ namespace LineCounter.Tests
                 Assert.Empty(panel.Controls);
                 Assert.Null(switcher.CurrentControl);
                 Assert.Null(switcher["a"]);
+
+                switcher.Site = new DesignSite();
+                switcher.SwitchTo("b");
+                switcher.DefaultDockStyle = DockStyle.Bottom;
+                Assert.Equal(DockStyle.Bottom, switcher.CurrentControl.Dock);
             }
+        }
+
+        class DesignSite : ISite
+        {
+            public IComponent Component { get { return null; } }
+            public IContainer Container { get { return null; } }
+            public bool DesignMode { get { return true; } }
+            public string Name { get; set; }
+            public object GetService(Type serviceType) { return null; }
         }
     }
 
@@ -210,6 +224,16 @@ namespace LineCounter.Tests
             again.Show();
             Click(again, "button_Ok");
             Assert.Equal(1, descriptor.Saved);
+
+            var dialog = new OptionsForm();
+            dialog.AddOptions(descriptor);
+            var dialogTree = (TreeView)dialog.Controls.Find("treeView", true).Single();
+            dialog.Load += (s, e) => dialog.BeginInvoke((Action)(() => { dialogTree.SelectedNode = dialogTree.Nodes["General"]; descriptor.Made["General"].Value = "edited"; dialog.Close(); }));
+            for (int i = 0; i < 2; i++)
+            {
+                dialog.ShowDialog();
+                Assert.Equal(descriptor.Stored["General"], descriptor.Made["General"].Value);
+            }
         }
     }
 
@@ -354,8 +378,13 @@ namespace LineCounter.Tests
     class TestPresenter : PresenterBase<TestView>
     {
         public int Initialized;
+        public List<string> Changes = new List<string>();
         protected override void InitializeView() { Initialized++; }
+        protected override void OnViewSetted(TestView view) { Changes.Add("set"); }
+        protected override void OnViewRemoved(TestView view) { Changes.Add("removed"); }
     }
+
+    class AnyViewPresenter : PresenterBase<IView> { }
 
     public class DerivedView : TestView { }
 
@@ -376,6 +405,7 @@ namespace LineCounter.Tests
             var second = presenter.SetView<TestView>();
             Assert.Same(second, presenter.View);
             Assert.Equal(3, presenter.Initialized);
+            Assert.Equal(new[] { "set", "removed", "set" }, presenter.Changes);
             first.Show();
             Assert.Equal(3, presenter.Initialized);
 
@@ -385,6 +415,7 @@ namespace LineCounter.Tests
 
             Assert.IsType<DerivedView>(((IPresenter)presenter).SetView<DerivedView>());
             Assert.Throws<ArgumentException>(() => ((IPresenter)new DerivedPresenter()).SetView<TestView>());
+            Assert.IsType<TestView>(((IPresenter)new AnyViewPresenter()).SetView<TestView>());
         }
     }
 

@@ -363,10 +363,11 @@ namespace Zendedex.UI.Components
 
         void OnDefaultDockStyleChanged()
         {
-            // Re-applies the dock style only in the designer.
+            // Re-applies the dock style only in the designer. SwitchTo would return early for the
+            // control already current, so its Dock is set directly.
             if (DesignMode && !String.IsNullOrEmpty(CurrentControlName) && ContainerControl != null)
             {
-                SwitchTo(CurrentControlName, ContainerControl, DefaultDockStyle);
+                CurrentControl.Dock = DefaultDockStyle;
             }
         }
 

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Windows.Forms;
 using Zendedex.ContainerModel;
 
@@ -11,7 +12,8 @@ namespace Zendedex.UI.Controls{
 
 		public ContainerItemTreeView()
 		{
-			if (this.DesignMode){
+			// DesignMode is still false in a constructor, since the site is set later.
+			if (LicenseManager.UsageMode == LicenseUsageMode.Designtime){
 				var nTreeView = new TreeView();
 				nTreeView.Dock = DockStyle.Fill;
 				Controls.Add(nTreeView);
@@ -27,6 +29,8 @@ namespace Zendedex.UI.Controls{
 			else{	// 否則的話，就Create new one 來顯示。
 				// Different type: the old tree is dropped and a new one built for T.
 				Controls.Clear();
+				if (treeView != null)
+					treeView.Dispose();
 				nTreeView = new ContainerItemTreeViewCore<T>();
 				nTreeView.Dock = DockStyle.Fill;
 				treeView = nTreeView;

@@ -61,9 +61,9 @@ namespace Zendedex.UI.Controls
         {
             if(IsManagerMode)
             {
-                // An item from another manager ends manager mode, so selections no longer reach
-                // the previous manager.
-                if (item.Manager != Manager)
+                // No item, or an item from another manager, ends manager mode, so selections no
+                // longer reach the previous manager.
+                if (item == null || item.Manager != Manager)
                 {
                     ExitManagerMode();
                 }

@@ -188,9 +188,8 @@ namespace Zendedex.UI.Controls {
 		public void ShowFiles(IEnumerable<IContainerItem<LocalFile>> items,bool append) {
 			//如果处于虚拟模式则退出虚拟模式
 			if(this.listView_FileList.VirtualMode) {
-				this.listView_FileList.VirtualMode = false;
-				//清空显示
-				this.listView_FileList.Items.Clear();
+				//退出虚拟模式（同时移除回调并清空显示）
+				this.ExitVirtualMode();
 			}
 
 			//如果不是向显示列表后添加
@@ -431,7 +430,7 @@ namespace Zendedex.UI.Controls {
 			string[] files = new string[this.listView_FileList.SelectedItems.Count];
 			int n = 0;
 			foreach(ListViewItem item in this.listView_FileList.SelectedItems) {
-				files[n] = (string)item.Name;
+				files[n++] = (string)item.Name;
 			}
 
 		}

@@ -162,8 +162,8 @@ namespace Zendedex.UI.Forms.Options
 
         /// <summary>
         /// Pages are created on first use and cached by full name. A container node without a
-        /// descriptor shows its first child's page. RefreshOptions runs on every fetch, so a page
-        /// always shows current values.
+        /// descriptor shows its first child's page. RefreshOptions runs when a page is made, so
+        /// edits stay while the form is open.
         /// </summary>
         private OptionsPageBase GetPage(string pageFullName)
         {
@@ -272,8 +272,9 @@ namespace Zendedex.UI.Forms.Options
                 return;
             }
             // Closing by any route other than OK or Cancel goes through Cancel, so the pages are
-            // reverted. The flag is cleared for the next showing.
+            // reverted. The flag that the click sets is cleared for the next showing.
             CancelButton.PerformClick();
+            cancelHandled = false;
         }
 
         private void button_Reset_Click(object sender, EventArgs e)

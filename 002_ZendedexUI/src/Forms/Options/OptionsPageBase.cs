@@ -66,7 +66,7 @@ namespace Zendedex.UI.Forms.Options
         public virtual void CancelChanges()
         {
             // The default cancel reverts by re-reading values through RefreshOptions. OptionsForm
-            // also calls RefreshOptions whenever the page is shown and after a reset.
+            // also calls RefreshOptions when it first makes the page and after a reset.
             RefreshOptions();
         }
 

@@ -90,7 +90,7 @@ namespace Zendedex.ObjectModel.UI
 
         TIView IPresenter.SetView<TIView>()
         {
-            if (typeof(TIView).IsSubclassOf(typeof(TView)) || typeof(TIView).Equals(typeof(TView)))
+            if (typeof(TView).IsAssignableFrom(typeof(TIView)))
             {
                 TIView result = Activator.CreateInstance<TIView>();
 
@@ -108,10 +108,10 @@ namespace Zendedex.ObjectModel.UI
 
         #region Collaboration
 
-        protected void OnViewSetted(TView view)
+        protected virtual void OnViewSetted(TView view)
         { }
 
-        protected void OnViewRemoved(TView view)
+        protected virtual void OnViewRemoved(TView view)
         { }
 
         protected virtual void OnViewLoaded(object sender, EventArgs e)
