@@ -94,6 +94,9 @@ namespace LineCounter.Tests
             Assert.True(words[9].IsLiteral);
             Assert.False(words[5].IsLiteral);
             Assert.Equal(7, words[7].Characters);
+
+            ((WordBuffer)OutlineEngineFactory.CSharp.WordBuffer).Buffer('/');
+            Assert.Equal(new[] { "a", ";" }, Words("a;").Select(w => w.Code));
         }
 
         [Fact]
@@ -147,6 +150,34 @@ namespace LineCounter.Tests
             Assert.Equal(HandleResult.Finished, end.ProcessValue(session, ';'));
             Assert.True(session.Obsoleted);
             Assert.Throws<ArgumentException>(() => end.ProcessValue(session, 'a'));
+
+            var skipped = end.CreateSession();
+            end.SkipOptionalContents(skipped);
+            Assert.Equal(HandleResult.NeedNextValue, end.ProcessValue(skipped, 'a'));
+
+            var giveBack = new GiveBack();
+            ((ISyntaxItem<char>)giveBack).MaxOccurance = 1;
+            var replay = new Syntax<char>(giveBack, new SyntaxItem<char>(null, null, 'x'));
+            var replaySession = (Syntax<char>.SyntaxValueProcessSession)replay.CreateSession();
+            Assert.Equal(HandleResult.NeedNextValue, replay.ProcessValue(replaySession, 'x'));
+            Assert.Equal(HandleResult.Finished, replay.ProcessValue(replaySession, 'y'));
+            Assert.Equal(new[] { 'y' }, replaySession.HistoryValues.Skip(replaySession.NotProcessedValuesStartIndex));
+        }
+
+        /// <summary>Takes two values and then hands both back, as a look-ahead item does.</summary>
+        class GiveBack : Syntax<char>, IComplexSyntaxItem<char>
+        {
+            HandleResult IComplexSyntaxItem<char>.Match(Zendedex.Text.Outline.SessionBase session, char value, Syntax<char>.SyntaxValueProcessSession syntaxSession, Syntax<char> syntax)
+            {
+                var taken = ((SyntaxValueProcessSession)session).HistoryValues;
+                taken.Add(value);
+                return taken.Count < 2 ? HandleResult.NeedNextValue : HandleResult.FinishedWithoutLastestValues;
+            }
+
+            char[] IComplexSyntaxItem<char>.GetNotProcessedValues(Zendedex.Text.Outline.SessionBase session)
+            {
+                return ((SyntaxValueProcessSession)session).HistoryValues.ToArray();
+            }
         }
 
         static bool Digit(char value, Syntax<char>.SyntaxValueProcessSession session, Syntax<char> syntax, out SessionError error)
@@ -213,6 +244,7 @@ namespace LineCounter.Tests
             var parent = new Zendedex.ContainerModel.ContainerItem<CodeOutlineEngline.ParserInfo>(parentInfo);
             var actions = new OutlineBuildingActionCollection();
             block.HandleWord(parentInfo.Session, engine, new Word("{"), parent, actions);
+            Assert.True(block.CanSelect(parentInfo.Session.Clone()));
             parentInfo.LastHandleResult = block.HandleWord(parentInfo.Session, engine, new Word("x"), parent, actions);
             var child = parent.Items.AddNew("child", null);
 

@@ -206,7 +206,9 @@ namespace Zendedex.Text.Outline
 
             syntaxSession.HistoryValues.Add(value);
 
-            if (syntaxSession.CurrentItemIndex < 0)
+            // -1 with an advance pending, as SkipOptionalContents leaves it before a required
+            // first item, reaches 0 through the advance below.
+            if (syntaxSession.CurrentItemIndex < 0 && !syntaxSession.ToIncreaseItemIndex)
             {
                 // Start
                 syntaxSession.CurrentItemIndex = 0;
@@ -521,9 +523,8 @@ namespace Zendedex.Text.Outline
                     }
                 }
 
-                // Only what is left after the stopping value is kept as unprocessed. A single
-                // trailing leftover is not kept.
-                if (processedIndex < notProcessedValues.Count - 1)
+                // Only what is left after the stopping value is kept as unprocessed.
+                if (processedIndex < notProcessedValues.Count)
                 {
                     syntaxSession.NotProcessedValuesStartIndex = syntaxSession.HistoryValues.Count;
 

@@ -195,13 +195,15 @@ namespace Zendedex.Text.Outline
 			}
 
 			/// <summary>
-			/// HasImportantItemHappened is not copied, so a clone starts as not selectable.
+			/// HasImportantItemHappened is copied, so a clone forked after the important item stays
+			/// selectable.
 			/// </summary>
 			public override SessionBase Clone()
 			{
 				var newSession = new SyntaxStatementParserSession();
 				newSession.CurrentElement = this.CurrentElement;
 				newSession.SyntaxValueProcessSession = this.SyntaxValueProcessSession.Clone();
+				newSession.HasImportantItemHappened = this.HasImportantItemHappened;
 				if (this.Obsoleted)
 				{
 					newSession.SetObsoleted();

@@ -190,6 +190,8 @@ namespace Zendedex.Text.Outline {
 			Clear();
 			currentSyntax = null;
 			currentSyntaxSession = null;
+			// A literal filter part way through a match is dropped too.
+			literalSyntaxFilter = null;
 			positionTracker.Reset();
 		}
 
