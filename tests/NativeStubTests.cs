@@ -25,6 +25,12 @@ namespace LineCounter.Tests
                 Tracer.WriteStart("inner");
                 Tracer.WriteEnd();
                 Tracer.WriteEnd();
+                Tracer.TrackTime = false;
+                Tracer.WriteStart("untimed");
+                Tracer.TrackTime = true;
+                Tracer.WriteStart("timed");
+                Tracer.WriteEnd();
+                Tracer.WriteEnd();
                 listener.Flush();
             }
             finally
@@ -35,11 +41,13 @@ namespace LineCounter.Tests
             }
             string[] lines = writer.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
             lines = Array.FindAll(lines, line => !line.StartsWith("Starting Trace"));
-            Assert.Equal(4, lines.Length);
+            Assert.Equal(8, lines.Length);
             Assert.EndsWith("  Start outer", lines[0]);
             Assert.EndsWith("    Start inner", lines[1]);
             Assert.Matches(@"\d{4}\.\d{3}ms     End inner$", lines[2]);
             Assert.Matches(@"\d{4}\.\d{3}ms   End outer$", lines[3]);
+            Assert.Matches(@"\d{4}\.\d{3}ms     End timed$", lines[6]);
+            Assert.Matches(@"\d{6} +End untimed$", lines[7]);
         }
 
         [Fact]

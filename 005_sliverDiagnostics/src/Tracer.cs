@@ -60,11 +60,13 @@ namespace sliver.Diagnostics {
 
 			_stack.Push(text);
 
+			// A start time is pushed for every block, so WriteEnd always has one to pop; 0 marks a
+			// block started while TrackTime was off.
+			long time = 0;
 			if (TrackTime) {
-				long time = 0;
 				QueryPerformanceCounter(ref time);
-				_perfStack.Push(time);
 			}
+			_perfStack.Push(time);
 
 			Write("Start " + text, highlight);
 			_indent = new String(' ', _indent.Length + IndentSize);
@@ -104,13 +106,13 @@ namespace sliver.Diagnostics {
 			// line. A WriteEnd without a matching WriteStart makes the length negative and throws.
 			_indent = new String(' ', _indent.Length - IndentSize);
 
-			if (TrackTime) {
+			// Popped whether or not TrackTime is on, so start times stay paired with their blocks
+			// when it is switched inside an open block; such a block shows no time.
+			long startTime = (long)_perfStack.Pop();
+			if (TrackTime && startTime != 0) {
 				long time = 0;
 
 				if (QueryPerformanceCounter(ref time)) {
-					// Start times pair with WriteStart calls only while TrackTime stays unchanged
-					// between them; switching it on inside an open block leaves nothing to pop.
-					long startTime = (long)_perfStack.Pop();
 					// Ticks divided by ticks per second give seconds, e.g. 5000 ticks at
 					// 10,000,000 per second is 0.0005 s, printed as 0000.500ms.
 					float floatValue      =  (float)(time - startTime) / (float)(_perfFrequency);
