@@ -61,6 +61,8 @@ namespace LineCounter.Tests
             Assert.Contains(blocks[1].Items, i => i.Value.Code == "Hi");
 
             Assert.Throws<CodeElementParseException>(() => Outline(OutlineEngineFactory.Html, "b.html", "<div><p>Hi</p></div>\n"));
+            // Two stray '<' leave more open branches than parsers: no outline, and no overflow.
+            Assert.Empty(Outline(OutlineEngineFactory.Html, "d.html", "< < ").Root.Items);
 
             // ProcessCode closes the file it reads.
             using (var folder = new TempFolder())
@@ -150,6 +152,11 @@ namespace LineCounter.Tests
             Assert.Equal(HandleResult.Finished, end.ProcessValue(session, ';'));
             Assert.True(session.Obsoleted);
             Assert.Throws<ArgumentException>(() => end.ProcessValue(session, 'a'));
+            Assert.False(end.MatchValues('a', '5', ';', 'a'));
+
+            // A content placeholder as the last item, and a nested syntax with no maximum.
+            Assert.True(new Syntax<char>(new SyntaxItem<char>(null, null, 'a'), new SyntaxItem<char>("body", true)).MatchValues('a', 'b', 'c'));
+            Assert.True(new Syntax<char>(new Syntax<char>(new SyntaxItem<char>(null, null, 'x'))).MatchValues('x', 'x'));
 
             var skipped = end.CreateSession();
             end.SkipOptionalContents(skipped);
@@ -323,6 +330,9 @@ namespace LineCounter.Tests
             Assert.Equal(3, element.Lines);
             Assert.Equal(13, element.Characters);
             Assert.Equal(0, new CodeElement().Lines);
+            // Elements and words with no code compare without throwing.
+            Assert.True(((IEquatable<CodeElement>)new CodeElement()).Equals(new CodeElement()));
+            Assert.False(((IEquatable<Word>)new Word()).Equals(new Word("a")));
         }
 
         [Fact]

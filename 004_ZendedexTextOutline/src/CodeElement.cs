@@ -123,7 +123,7 @@ namespace Zendedex.Text.Outline
                 return false;
             }
 
-            return Code.Equals(other.Code, StringComparison.InvariantCulture);
+            return string.Equals(Code, other.Code, StringComparison.InvariantCulture);
         }
 
         #endregion

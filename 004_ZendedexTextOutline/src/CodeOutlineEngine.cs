@@ -198,8 +198,8 @@ namespace Zendedex.Text.Outline
 					ProcessUsingTree(this.parsersTreeRoot, WordBuffer.Get());
 				}
 
-				// Sized by parser count plus one for the default parser; more surviving leaves
-				// than that would overflow.
+				// Sized by parser count plus one for the default parser; surviving leaves beyond
+				// that are counted but not stored.
 				IContainerItem<ParserInfo>[] array = new IContainerItem<ParserInfo>[StatementParsers.Count + 1];
 				int count = GetBottomParsers(this.parsersTreeRoot, array, 0);
 				CodeOutline outline = new CodeOutline();
@@ -513,7 +513,9 @@ namespace Zendedex.Text.Outline
 
 			if (treeTop.Items.Count == 0)
 			{
-				bottomsArray[startIndex++] = treeTop;
+				if (startIndex < bottomsArray.Length)
+					bottomsArray[startIndex] = treeTop;
+				startIndex++;
 			}
 			else
 			{

@@ -156,14 +156,16 @@ namespace Zendedex.Text.Outline
         { get; private set; }
 
         /// <summary>
-        /// Checks only that no value failed. A sequence that ends before the required items are
-        /// reached still returns true.
+        /// Checks only that no value failed and that no value is left once the run has ended. A
+        /// sequence that ends before the required items are reached still returns true.
         /// </summary>
         public bool MatchValues(params TValue[] values)
         {
             var session = CreateSession();
             foreach (TValue value in values)
             {
+                if (session.Obsoleted)
+                    return false;
                 HandleResult code = ProcessValue(session, value);
                 if (code == HandleResult.Failed)
                 {
@@ -273,10 +275,10 @@ namespace Zendedex.Text.Outline
 
                             // Occurrence was already incremented, so minus one tests whether the
                             // minimum was met before this value. While still under the minimum,
-                            // the value can only be content. This also reads Items[index + 1]
-                            // without a bounds check, so it assumes a placeholder is never the
-                            // last item.
-                            if (syntaxSession.CurrentItemOccuranceTime - 1 >= simpleItem.MinOccurance)
+                            // the value can only be content. A placeholder that is the last item
+                            // has no next item, so the value can only be content then too.
+                            if (syntaxSession.CurrentItemOccuranceTime - 1 >= simpleItem.MinOccurance
+                                && syntaxSession.CurrentItemIndex + 1 < Items.Count)
                             {
                                 bool nextCanMatch = false;
                                 if (Items[syntaxSession.CurrentItemIndex + 1] is ISimpleSyntaxItem<TValue>)
@@ -375,8 +377,8 @@ namespace Zendedex.Text.Outline
 
                             handleResult = HandleResult.NeedNextValue;
 
-                            // MaxOccurance.Value throws on a complex item with no maximum.
-                            if (syntaxSession.CurrentItemOccuranceTime == complexItem.MaxOccurance.Value)
+                            // A complex item with no maximum never reaches it.
+                            if (syntaxSession.CurrentItemOccuranceTime == complexItem.MaxOccurance)
                             {
                                 syntaxSession.ToIncreaseItemIndex = true;
                             }
@@ -389,7 +391,7 @@ namespace Zendedex.Text.Outline
 
                             handleResult = HandleResult.NeedNextValue;
 
-                            if (syntaxSession.CurrentItemOccuranceTime == complexItem.MaxOccurance.Value)
+                            if (syntaxSession.CurrentItemOccuranceTime == complexItem.MaxOccurance)
                             {
                                 if (syntaxSession.CurrentItemIndex == Items.Count - 1)
                                 {
