@@ -203,6 +203,8 @@ namespace LineCounter.Tests
             using (var folder = new TempFolder())
             {
                 folder.Write("sub/b.cs", "b");
+                // a.txt stays unloaded, so the move meets an empty slot.
+                folder.Write("a.txt", "a");
                 var manager = new LocalFileListManager(false);
                 var top = Import(manager, folder.Path);
                 var box = manager.Root.Items.AddNew("box", null);
@@ -288,6 +290,8 @@ namespace LineCounter.Tests
             Assert.Equal("d", collection[2].Name);
             Assert.Equal(new[] { "b", "c", "d" }, collection.Select(f => f.Name));
             Assert.Equal(new[] { "b", "c", "d" }, collection.ToArray().Select(f => f.Name));
+            Assert.False(collection.Remove(new LocalFile("/y/c")));
+            Assert.Equal("c", collection["c"].Name);
             Assert.Throws<ArgumentException>(() => collection.Add(new LocalFile("/y/b")));
         }
 
@@ -339,6 +343,7 @@ namespace LineCounter.Tests
 
         class P { }
         class Q : P { }
+        class SameHash : P { public override int GetHashCode() { return 1; } }
 
         [Fact]
         public void TypedDataCollectionGroupsItemsByExactType()
@@ -360,6 +365,13 @@ namespace LineCounter.Tests
             Assert.False(collection.Contains(typeof(Q)));
             Assert.Null(collection.Get<Q>());
             Assert.Equal(2, collection.Count);
+
+            // Unequal items that share a hash code are kept and removed apart.
+            SameHash h1 = new SameHash(), h2 = new SameHash();
+            collection.Add(h1);
+            collection.Add(h2);
+            Assert.True(collection.Remove(h1));
+            Assert.Same(h2, Assert.Single(collection.Get<SameHash>()));
 
             var single = new TypedDataCollection<P>(true);
             single.Add(p1);
@@ -448,6 +460,7 @@ namespace LineCounter.Tests
                 Assert.False(FileHelper.EnsureDirectoryExists(target));
                 Assert.True(FileHelper.EnsureDirectoryExists(target));
                 Assert.True(Directory.Exists(Path.Combine(folder.Path, "new")));
+                Assert.True(FileHelper.EnsureDirectoryExists("file.txt"));
 
                 folder.Write("a.cs", "");
                 folder.Write("a.txt", "");

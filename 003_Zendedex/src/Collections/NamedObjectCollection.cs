@@ -156,8 +156,9 @@ namespace Zendedex.Collections
         public bool Remove(T item)
         {
             this.CheckReadOnly();
-            this.items.Remove(item);
-            // The return value comes from the name removal, so false means no entry had that name.
+            // An item not held here is left alone, so a same-named item keeps its name entry.
+            if (!this.items.Remove(item))
+                return false;
             return this.innerCollection.Remove(item.Name);
         }
 

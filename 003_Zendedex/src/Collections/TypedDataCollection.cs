@@ -5,7 +5,7 @@ using System.Collections;
 namespace Zendedex.Collections
 {
     /// <summary>
-    /// Stores items keyed by their hash code and groups those keys by the runtime type's
+    /// Stores items keyed by themselves and groups those keys by the runtime type's
     /// assembly-qualified name, so lookups match the exact type only, not base types.
     /// </summary>
     public class TypedDataCollection<T>: MarshalByRefObject, ITypedDataCollection<T>
@@ -39,7 +39,7 @@ namespace Zendedex.Collections
         public IList<V> Get<V>() where V : T
         {
             string typeName = typeof(V).AssemblyQualifiedName;
-            List<int> positions = null;
+            List<T> positions = null;
             if(dataTypes.TryGetValue(typeName, out positions))
             {
                 IList<V> retData = new List<V>();
@@ -58,11 +58,11 @@ namespace Zendedex.Collections
         public V GetFirst<V>() where V : T
         {
             string typeName = typeof(V).AssemblyQualifiedName;
-            List<int> positions = null;
+            List<T> positions = null;
             V retData = default(V);
             if (dataTypes.TryGetValue(typeName, out positions) && (positions.Count > 0))
             {
-                int p = positions[0];
+                T p = positions[0];
                 retData = (V)(object)data[p];
             }
             return retData;
@@ -71,7 +71,7 @@ namespace Zendedex.Collections
         public IList Get(Type t)
         {
             string typeName = t.AssemblyQualifiedName;
-            List<int> positions = null;
+            List<T> positions = null;
             if (dataTypes.TryGetValue(typeName, out positions))
             {
                 ArrayList retData = new ArrayList();
@@ -87,11 +87,11 @@ namespace Zendedex.Collections
         public object GetFirst(Type t)
         {
             string typeName = t.AssemblyQualifiedName;
-            List<int> positions = null;
+            List<T> positions = null;
             object retData = null;
             if (dataTypes.TryGetValue(typeName, out positions) && (positions.Count > 0))
             {
-                int p = positions[0];
+                T p = positions[0];
                 retData = data[p];
             }
             return retData;
@@ -113,11 +113,10 @@ namespace Zendedex.Collections
             if (GetCountWithSameType(typeName) == 1 && OneInstanceForEachType)
                 throw new TypeExistsException();
 
-            // The hash code is the key, so two unequal items with the same hash code collide and
-            // Add throws.
-            data.Add(item.GetHashCode(), item);
+            // The item is its own key, so two unequal items with the same hash code both fit.
+            data.Add(item, item);
 
-            AddType(item.GetType().AssemblyQualifiedName, item.GetHashCode());
+            AddType(item.GetType().AssemblyQualifiedName, item);
         }
 
         public void Clear()
@@ -131,8 +130,7 @@ namespace Zendedex.Collections
 
         public bool Contains(T item)
         {
-            // Compares only hash codes, so a different item with the same hash reports true.
-            return data.ContainsKey(item.GetHashCode());
+            return data.ContainsKey(item);
         }
 
         public void CopyTo(T[] array, int arrayIndex)
@@ -154,7 +152,7 @@ namespace Zendedex.Collections
         {
             // The hash must be unchanged since Add or the item is not found. A type's emptied
             // position list is dropped, so Contains(Type) then reports false.
-            int key = item.GetHashCode();
+            T key = item;
             string typeName = item.GetType().AssemblyQualifiedName;
 
             if (data.ContainsKey(key))
@@ -191,22 +189,22 @@ namespace Zendedex.Collections
         /// <summary>
         /// Records the item's key under its type name, creating the list on first use.
         /// </summary>
-        protected void AddType(string typeName, int hashCode)
+        protected void AddType(string typeName, T item)
         {
-            List<int> positions = null;
+            List<T> positions = null;
             if (!dataTypes.TryGetValue(typeName, out positions))
             {
-                positions = new List<int>();
+                positions = new List<T>();
                 dataTypes.Add(typeName, positions);
             }
-            positions.Add(hashCode);
+            positions.Add(item);
         }
 
         protected int GetCountWithSameType(string typeName)
         {
             if (dataTypes.ContainsKey(typeName))
             {
-                List<int> l = dataTypes[typeName];
+                List<T> l = dataTypes[typeName];
                 return l.Count;
             }
             else
@@ -215,7 +213,7 @@ namespace Zendedex.Collections
             }
         }
 
-        private Dictionary<string, List<int>> dataTypes = new Dictionary<string, List<int>>();
-        private Dictionary<int, T> data = new Dictionary<int, T>();
+        private Dictionary<string, List<T>> dataTypes = new Dictionary<string, List<T>>();
+        private Dictionary<T, T> data = new Dictionary<T, T>();
     }
 }

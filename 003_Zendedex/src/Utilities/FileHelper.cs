@@ -21,9 +21,10 @@ namespace Zendedex.Utilities
         /// <returns>如果文件夹已存在，则为真；否则便创建文件夹。</returns>
         public static bool EnsureDirectoryExists(string path)
         {
-            // For a bare root such as C:\ the folder part is null, and creating it throws.
+            // For a bare root such as C:\ the folder part is null, and creating it throws. A bare
+            // file name has an empty folder part: the current folder, which exists.
             string dir = Path.GetDirectoryName(path);
-            if (!Directory.Exists(dir))
+            if (dir != string.Empty && !Directory.Exists(dir))
             {
                 Directory.CreateDirectory(dir);
                 return false;
