@@ -65,6 +65,9 @@ namespace LineCounter.Tests
                 Assert.Equal(new[] { "Title" }, list.Columns.Cast<ColumnHeader>().Select(c => c.Name));
                 Assert.Equal("t", list.Items[0].Text);
                 Assert.Single(list.GetData().Cast<object>());
+                list.EnableDataStore = false;
+                list.Refresh();
+                Assert.Equal("t", list.Items[0].Text);
 
                 list.DataType = typeof(Book);
                 Assert.Equal(new[] { "Pages", "Title", "Author" }, list.Columns.Cast<ColumnHeader>().Select(c => c.Name));

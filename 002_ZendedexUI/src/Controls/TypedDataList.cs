@@ -254,12 +254,14 @@ namespace Zendedex.UI.Controls{
 		#region Private and Protected Members
 
 		/// <summary>
-		/// Order matters: columns must exist before rows rebuild against them.
+		/// Order matters: columns must exist before rows rebuild against them. Rows rebuild only
+		/// while the store is on, since they rebuild from their stored objects.
 		/// </summary>
 		public override void Refresh(){
 			base.Refresh();
 			RefreshColumns();
-			RefreshAllDataItems();
+			if (EnableDataStore)
+				RefreshAllDataItems();
 		}
 
 		/// <summary>
