@@ -115,8 +115,8 @@ namespace sliver.Diagnostics {
 				if (QueryPerformanceCounter(ref time)) {
 					// Ticks divided by ticks per second give seconds, e.g. 5000 ticks at
 					// 10,000,000 per second is 0.0005 s, printed as 0000.500ms.
-					float floatValue      =  (float)(time - startTime) / (float)(_perfFrequency);
-					float milliseconds    =  floatValue * 1000.0f;
+					float seconds         =  (float)(time - startTime) / _perfFrequency;
+					float milliseconds    =  seconds * 1000.0f;
 					_perfTime             =  String.Format("{0:0000.000}ms ", milliseconds);
 				}
 
