@@ -13,7 +13,7 @@ namespace LineCounter.Tests
 {
     public class OutlineTests
     {
-        static CodeOutline Outline(CodeOutlineEngline engine, string name, string code)
+        static CodeOutline Outline(CodeOutlineEngine engine, string name, string code)
         {
             using (var folder = new TempFolder())
                 return engine.ProcessCode(folder.Write(name, code));
@@ -208,7 +208,7 @@ namespace LineCounter.Tests
             filter.Reset();
             filter.Filter('x');
             Assert.Null(filter.FilteredSyntax);
-            Assert.Equal(new[] { 'x' }, filter.GetNotPrecessedValues());
+            Assert.Equal(new[] { 'x' }, filter.GetNotProcessedValues());
         }
 
         [Fact]
@@ -244,11 +244,11 @@ namespace LineCounter.Tests
         [Fact]
         public void DefaultStatementParserHandsBackTheWordThatEndsItAtTheGivenIndex()
         {
-            var engine = new CodeOutlineEngline();
+            var engine = new CodeOutlineEngine();
             var block = new SyntaxStatementParser<Block>("cs_block", "i",
                 new SyntaxItem<Word>("i", null, new Word("{"), null), new SyntaxItem<Word>(null, true), new SyntaxItem<Word>(null, null, new Word("}"), null));
-            var parentInfo = new CodeOutlineEngline.ParserInfo(new CodeOutlineEngline.ParserBranchInfo(), block, block.CreateSession());
-            var parent = new Zendedex.ContainerModel.ContainerItem<CodeOutlineEngline.ParserInfo>(parentInfo);
+            var parentInfo = new CodeOutlineEngine.ParserInfo(new CodeOutlineEngine.ParserBranchInfo(), block, block.CreateSession());
+            var parent = new Zendedex.ContainerModel.ContainerItem<CodeOutlineEngine.ParserInfo>(parentInfo);
             var actions = new OutlineBuildingActionCollection();
             block.HandleWord(parentInfo.Session, engine, new Word("{"), parent, actions);
             Assert.True(block.CanSelect(parentInfo.Session.Clone()));
@@ -401,7 +401,7 @@ namespace LineCounter.Tests
             Assert.Equal("3,2,0", tracker.GetCurrentPosition().ToString());
             tracker.MarkCurrentPosition();
             Assert.True(tracker.HasPositionMarked);
-            Assert.Equal("3,2,0", tracker.GetMarketPosition().ToString());
+            Assert.Equal("3,2,0", tracker.GetMarkedPosition().ToString());
         }
 
         [Fact]

@@ -61,7 +61,7 @@ namespace LineCounter
                 return;
 
             string extension = Path.GetExtension(item.Value.FileFullName).ToLowerInvariant();
-            CodeOutlineEngline engine = extension == ".cs" ? OutlineEngineFactory.CSharp
+            CodeOutlineEngine engine = extension == ".cs" ? OutlineEngineFactory.CSharp
                 : extension == ".htm" || extension == ".html" ? OutlineEngineFactory.Html : null;
             if (engine == null)
                 return;

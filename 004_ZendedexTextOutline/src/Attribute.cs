@@ -15,8 +15,7 @@ namespace Zendedex.Text.Outline {
 		public string Value { get { return _attributeValue; } set { _attributeValue = value; } }
 
 		public object Clone() {
-			var result = new Attribute(Name, Value);
-			return result;
+			return new Attribute(Name, Value);
 		}
 	}
 }

@@ -11,7 +11,7 @@ namespace Zendedex.Text.Outline
 	/// Runs all statement parsers side by side as a tree of branches; each leaf is a candidate
 	/// parse, and only a branch left as the single surviving leaf contributes its actions.
 	/// </summary>
-	public class CodeOutlineEngline
+	public class CodeOutlineEngine
 	{
 
 		public IWordBuffer WordBuffer { get; set; }
@@ -21,7 +21,7 @@ namespace Zendedex.Text.Outline
 		/// When true, every PushNew step also forks a branch for DefaultParser, so a word no parser
 		/// accepts still has a branch.
 		/// </summary>
-		public bool UseDefaultParserWhenNoParserAvaliable { get; set; }
+		public bool UseDefaultParserWhenNoParserAvailable { get; set; }
 		public IStatementParser DefaultParser { get; set; }
 
 		#region Parse Used
@@ -138,16 +138,16 @@ namespace Zendedex.Text.Outline
 
 		List<IContainerItem<ParserInfo>> parsersTreeBottoms;
 
-		public CodeOutlineEngline()
+		public CodeOutlineEngine()
 		{
 			this.parsersTreeRoot = new ContainerItem<ParserInfo>(new ParserInfo(new ParserBranchInfo(), null, null));
 			this.parsersTreeBottoms = new List<IContainerItem<ParserInfo>>();
 			this.StatementParsers = new List<IStatementParser>();
 			this.DefaultParser = new DefaultStatementParser();
-			this.UseDefaultParserWhenNoParserAvaliable = true;
+			this.UseDefaultParserWhenNoParserAvailable = true;
 		}
 
-		public CodeOutlineEngline(IWordBuffer wordBuffer)
+		public CodeOutlineEngine(IWordBuffer wordBuffer)
 			:this()
 		{
 			this.WordBuffer = wordBuffer;
@@ -215,10 +215,6 @@ namespace Zendedex.Text.Outline
 				Tracer.WriteEnd();
 				return outline;
 			}
-			catch
-			{
-				throw;
-			}
 			finally
 			{
 				WordBuffer.Reset();
@@ -259,8 +255,7 @@ namespace Zendedex.Text.Outline
 			IContainerItem<ParserInfo>[] bottomsArray = new IContainerItem<ParserInfo>[200];
 			Word[] replayWordsArray = new Word[200];
 			int startIndex = 0, wordsCount = 0;
-			int bottomsCountFromCurrentParsers = 0;
-			bottomsCountFromCurrentParsers = this.UpdateTree(treeTop, word, bottomsArray, 0);
+			int bottomsCountFromCurrentParsers = this.UpdateTree(treeTop, word, bottomsArray, 0);
 			if (bottomsCountFromCurrentParsers == 0)
 			{
 				throw new CodeElementParseException(string.Format("No parsers avaliable for word \"{0}\" at {1},{2}", word.Code, word.StartPosition.LineNumber, word.StartPosition.ColumnIndex));
@@ -275,22 +270,22 @@ namespace Zendedex.Text.Outline
 				for (int n = startIndex; n < wordsCount + startIndex; n++)
 				{
 					var cWord = replayWordsArray[n];
-					var WordProcessedBottomsCount = UpdateTree(cNode, cWord, bottomsArray, bottomsCountFromCurrentParsers);
+					var wordProcessedBottomsCount = UpdateTree(cNode, cWord, bottomsArray, bottomsCountFromCurrentParsers);
 					// When a selected branch produced no leaf for a replayed word, the word goes
 					// to its parent so the enclosing statement can continue.
-					if (WordProcessedBottomsCount == 0 && cNode.Value.BranchInfo.Selected && cTop != null && cTop.Value.Parser != null)
+					if (wordProcessedBottomsCount == 0 && cNode.Value.BranchInfo.Selected && cTop != null && cTop.Value.Parser != null)
 					{
 						ProcessUsingTree(cTop, cWord);
 					}
 					else
 					{
-						if (WordProcessedBottomsCount == 0)
+						if (wordProcessedBottomsCount == 0)
 						{
 							throw new CodeElementParseException();
 						}
 						// New leaves for the replayed word were written after the original ones in
 						// bottomsArray and are processed recursively.
-						for (int m = bottomsCountFromCurrentParsers; m < bottomsCountFromCurrentParsers + WordProcessedBottomsCount; m++)
+						for (int m = bottomsCountFromCurrentParsers; m < bottomsCountFromCurrentParsers + wordProcessedBottomsCount; m++)
 						{
 							ProcessUsingTree(bottomsArray[m], cWord);
 						}
@@ -362,12 +357,11 @@ namespace Zendedex.Text.Outline
 				}
 				else if (branch.Parent != null)
 				{
-					var branchInfoP = branch.Parent.Value.BranchInfo;
 					// A branch is also chosen when at most the default parser's branch competes
 					// with it, that is two children or all but two deleted.
 					if (branch.Parent.Items.Count == 1
-						|| branchInfoP.DeletedBranchCount == branch.Parent.Items.Count - 1
-						|| (this.UseDefaultParserWhenNoParserAvaliable == true && (branch.Parent.Items.Count == 2 || branchInfoP.DeletedBranchCount == branch.Parent.Items.Count - 2))
+						|| parentBranchInfo.DeletedBranchCount == branch.Parent.Items.Count - 1
+						|| (this.UseDefaultParserWhenNoParserAvailable && (branch.Parent.Items.Count == 2 || parentBranchInfo.DeletedBranchCount == branch.Parent.Items.Count - 2))
 						)
 					{
 						this.SelectBranch(branch);
@@ -403,9 +397,9 @@ namespace Zendedex.Text.Outline
 			branch.Value.BranchInfo.MakeDeleted();
 			if (branch.Parent != null)
 			{
-				var pBranchInfo = branch.Parent.Value.BranchInfo;
-				pBranchInfo.DeletedBranchCount = pBranchInfo.DeletedBranchCount + 1;
-				if (pBranchInfo.DeletedBranchCount == branch.Parent.Items.Count)
+				var parentBranchInfo = branch.Parent.Value.BranchInfo;
+				parentBranchInfo.DeletedBranchCount = parentBranchInfo.DeletedBranchCount + 1;
+				if (parentBranchInfo.DeletedBranchCount == branch.Parent.Items.Count)
 				{
 					RemoveBranch(branch.Parent);
 				}
@@ -421,12 +415,12 @@ namespace Zendedex.Text.Outline
 		/// </summary>
 		protected int UpdateTree(IContainerItem<ParserInfo> treeTop, Word currentWord, IContainerItem<ParserInfo>[] bottomsArray, int startIndex)
 		{
-			var asShowedIndex = startIndex;
+			var originalStartIndex = startIndex;
 			var branchInfo = treeTop.Value.BranchInfo;
 			if (branchInfo.Deleted)
 			{
 				// Always 0; the subtraction keeps the same return form as the other paths.
-				return startIndex - asShowedIndex;
+				return startIndex - originalStartIndex;
 			}
 
 			if (treeTop.Items.Count > 0)
@@ -436,7 +430,7 @@ namespace Zendedex.Text.Outline
 					startIndex += UpdateTree(node, currentWord, bottomsArray, startIndex);
 				}
 
-				return startIndex - asShowedIndex;
+				return startIndex - originalStartIndex;
 			}
 
 
@@ -459,7 +453,7 @@ namespace Zendedex.Text.Outline
 							bottomsArray[startIndex++] = CreateAndAppendBranch(treeTop, p, p.CreateSession(), ParserFinderOption.Current);
 						}
 					}
-					if (this.UseDefaultParserWhenNoParserAvaliable)
+					if (this.UseDefaultParserWhenNoParserAvailable)
 					{
 						if (this.DefaultParser == null)
 						{
@@ -481,7 +475,7 @@ namespace Zendedex.Text.Outline
 							var p = parsers[n];
 							bottomsArray[startIndex++] = CreateAndAppendBranch(treeTop, p, p.CreateSession(), ParserFinderOption.Current);
 						}
-						if (this.UseDefaultParserWhenNoParserAvaliable)
+						if (this.UseDefaultParserWhenNoParserAvailable)
 						{
 							if (this.DefaultParser == null)
 							{
@@ -499,16 +493,16 @@ namespace Zendedex.Text.Outline
 				default:
 					throw new ArgumentOutOfRangeException();
 			}
-			return startIndex - asShowedIndex;
+			return startIndex - originalStartIndex;
 		}
 
 		protected int GetBottomParsers(IContainerItem<ParserInfo> treeTop, IContainerItem<ParserInfo>[] bottomsArray, int startIndex)
 		{
-			var asShowedIndex = startIndex;
+			var originalStartIndex = startIndex;
 			var branchInfo = treeTop.Value.BranchInfo;
 			if (branchInfo.Deleted)
 			{
-				return startIndex - asShowedIndex;
+				return startIndex - originalStartIndex;
 			}
 
 			if (treeTop.Items.Count == 0)
@@ -527,7 +521,7 @@ namespace Zendedex.Text.Outline
 			}
 
 
-			return startIndex - asShowedIndex;
+			return startIndex - originalStartIndex;
 
 		}
 
@@ -586,15 +580,11 @@ namespace Zendedex.Text.Outline
 						this.SelectBranch(node);
 					}
 					pInfo.BranchInfo.ParserFinderOption = ParserFinderOption.Current;
-					{
-						replayWordCount += pInfo.Parser.GetNotProcessedValues(pInfo.Session, replayWords, replayWordCount);
-					}
+					replayWordCount += pInfo.Parser.GetNotProcessedValues(pInfo.Session, replayWords, replayWordCount);
 					break;
 				case HandleResult.FinishedWithoutLastestValues:
 					FinishBranch(node);
-					{
-						replayWordCount += pInfo.Parser.GetNotProcessedValues(pInfo.Session, replayWords, replayWordCount);
-					}
+					replayWordCount += pInfo.Parser.GetNotProcessedValues(pInfo.Session, replayWords, replayWordCount);
 					break;
 				case HandleResult.Finished:
 					//current parser finished, find successors
@@ -625,7 +615,7 @@ namespace Zendedex.Text.Outline
 				case HandleResult.ValueIsBeginOfConentOrNextValue:
 					//current parser finished, find parsers for current
 					pInfo.BranchInfo.ParserFinderOption = ParserFinderOption.PushNew;
-					existsParserCount = this.FindParsersForWord(word, new IStatementParser[StatementParsers.Count + 1], 0);
+					existsParserCount = this.FindParsersCountForWord(word);
 					if (existsParserCount == 0)
 					{
 						// If no parser would start on the word, the parser skips its optional
@@ -641,9 +631,9 @@ namespace Zendedex.Text.Outline
 			return replayWordCount;
 		}
 	}
-	internal class CodeOutlineEnglineHelper
+	internal class CodeOutlineEngineHelper
 	{
-		public static string GetParserCollectionString(ICollection<IContainerItem<CodeOutlineEngline.ParserInfo>> parsers)
+		public static string GetParserCollectionString(ICollection<IContainerItem<CodeOutlineEngine.ParserInfo>> parsers)
 		{
 			var result = new StringBuilder();
 			foreach (var item in parsers)
@@ -653,19 +643,19 @@ namespace Zendedex.Text.Outline
 			return result.ToString();
 		}
 
-		public static string GetParserTreeString(IContainerItem<CodeOutlineEngline.ParserInfo> containerItem, bool appendDeletedNodes)
+		public static string GetParserTreeString(IContainerItem<CodeOutlineEngine.ParserInfo> containerItem, bool appendDeletedNodes)
 		{
 			StringBuilder result = new StringBuilder();
 			GetParserNodeString(appendDeletedNodes, containerItem, 0, result);
 			return result.ToString();
 		}
 
-		public static string GetParserTreeString(IContainerItem<CodeOutlineEngline.ParserInfo> containerItem)
+		public static string GetParserTreeString(IContainerItem<CodeOutlineEngine.ParserInfo> containerItem)
 		{
 			return GetParserTreeString(containerItem, true);
 		}
 
-		private static void GetParserNodeString(bool appendIfDeleted, IContainerItem<CodeOutlineEngline.ParserInfo> containerItem, int level, StringBuilder builder)
+		private static void GetParserNodeString(bool appendIfDeleted, IContainerItem<CodeOutlineEngine.ParserInfo> containerItem, int level, StringBuilder builder)
 		{
 			if (!appendIfDeleted && containerItem.Value.BranchInfo.Deleted)
 			{

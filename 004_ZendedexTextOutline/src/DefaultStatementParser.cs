@@ -33,9 +33,9 @@ namespace Zendedex.Text.Outline
         /// when another parser can start at this word, and FinishedWithoutLastestValues when the
         /// parent grammar accepts the word.
         /// </summary>
-        public HandleResult HandleWord(SessionBase session, CodeOutlineEngline engine, Word word, Zendedex.ContainerModel.IContainerItem<CodeOutlineEngline.ParserInfo> currentBranch, OutlineBuildingActionCollection actions)
+        public HandleResult HandleWord(SessionBase session, CodeOutlineEngine engine, Word word, Zendedex.ContainerModel.IContainerItem<CodeOutlineEngine.ParserInfo> currentBranch, OutlineBuildingActionCollection actions)
         {
-            DefaultStatementParserSession myS = session as DefaultStatementParserSession;
+            DefaultStatementParserSession defaultSession = session as DefaultStatementParserSession;
             bool isKeyWordFormed = false;
             var parentBranch = currentBranch.Parent;
             int wordHashCode = word.GetHashCode();
@@ -43,32 +43,32 @@ namespace Zendedex.Text.Outline
             // The same word arriving twice in a row (same hash code) is appended without
             // re-running the parent test, so a replayed word is not matched backward a second
             // time.
-            if (myS.LastTimeWordHashCode == wordHashCode)
+            if (defaultSession.LastTimeWordHashCode == wordHashCode)
             {
                 actions.Add(OutlineBuildingActionName.AppendChild, word);
 
                 return HandleResult.NeedNextValue;
             }
 
-            myS.LastTimeWordHashCode = wordHashCode;
+            defaultSession.LastTimeWordHashCode = wordHashCode;
 
             // Whether the parent opened a content region is checked once per session and cached,
             // since the parent's LastHandleResult changes as parsing goes on.
-            if (!myS.ShouldTryMatchWithParent_Tested)
+            if (!defaultSession.ShouldTryMatchWithParent_Tested)
             {
                 if (parentBranch != null && parentBranch.Value != null)
                 {
                     if (parentBranch.Value.LastHandleResult == HandleResult.ValueIsBeginOfConent
                         || parentBranch.Value.LastHandleResult == HandleResult.ValueIsBeginOfConentOrNextValue)
                     {
-                        myS.ShouldTryMatchWithParent = true;
+                        defaultSession.ShouldTryMatchWithParent = true;
                     }
                 }
 
-                myS.ShouldTryMatchWithParent_Tested = true;
+                defaultSession.ShouldTryMatchWithParent_Tested = true;
             }
 
-            if (myS.ShouldTryMatchWithParent)
+            if (defaultSession.ShouldTryMatchWithParent)
             {
                 // The parent's session is cloned and a throwaway action collection is used, so
                 // this trial match changes neither the parent's state nor the outline.
@@ -87,11 +87,11 @@ namespace Zendedex.Text.Outline
 
             if (!isKeyWordFormed)
             {
-                if (myS.IsFirstTimeMatch) //第一次匹配
+                if (defaultSession.IsFirstTimeMatch) //第一次匹配
                 {
                     // The first word is always taken as part of the statement, even if another
                     // parser could start there, so a statement is never empty.
-                    myS.IsFirstTimeMatch = false;
+                    defaultSession.IsFirstTimeMatch = false;
                     actions.Add(OutlineBuildingActionName.AppendChild, word);
 
                     return HandleResult.NeedNextValue;
@@ -114,10 +114,10 @@ namespace Zendedex.Text.Outline
             }
             else
             {
-                myS.CanSelect = true;
+                defaultSession.CanSelect = true;
                 // The word that closed the statement belongs to the parent, so it is kept for
                 // GetNotProcessedValues to hand back.
-                myS.wordFromLastBackMatch.Add(word);
+                defaultSession.wordFromLastBackMatch.Add(word);
 
                 return HandleResult.FinishedWithoutLastestValues;
             }
@@ -129,9 +129,9 @@ namespace Zendedex.Text.Outline
 
         public bool CanSelect(SessionBase session)
         {
-            DefaultStatementParserSession myS = session as DefaultStatementParserSession;
+            DefaultStatementParserSession defaultSession = session as DefaultStatementParserSession;
 
-            return myS.CanSelect;
+            return defaultSession.CanSelect;
         }
 
         /// <summary>
@@ -139,11 +139,11 @@ namespace Zendedex.Text.Outline
         /// </summary>
         public int GetNotProcessedValues(SessionBase session, Word[] values, int startIndex)
         {
-            DefaultStatementParserSession mySession = (DefaultStatementParserSession)session;
+            DefaultStatementParserSession defaultSession = (DefaultStatementParserSession)session;
 
-            mySession.wordFromLastBackMatch.CopyTo(0, values, startIndex, mySession.wordFromLastBackMatch.Count);
+            defaultSession.wordFromLastBackMatch.CopyTo(0, values, startIndex, defaultSession.wordFromLastBackMatch.Count);
 
-            return mySession.wordFromLastBackMatch.Count;
+            return defaultSession.wordFromLastBackMatch.Count;
         }
 
         public class DefaultStatementParserSession : SessionBase

@@ -21,7 +21,7 @@ namespace Zendedex.Text.Outline
         ///<param name="word">The word read by text reader.</param>
         ///<param name="currentBranch">The current parser branch.</param>
         ///<param name="actions">The actions to perform on the outline currently built.</param>
-        HandleResult HandleWord(SessionBase session, CodeOutlineEngline engine, Word word, IContainerItem<CodeOutlineEngline.ParserInfo> currentBranch, OutlineBuildingActionCollection actions);
+        HandleResult HandleWord(SessionBase session, CodeOutlineEngine engine, Word word, IContainerItem<CodeOutlineEngine.ParserInfo> currentBranch, OutlineBuildingActionCollection actions);
     	///<summary>
     	///Skips optional contents.
     	///</summary>

@@ -11,40 +11,40 @@ namespace Zendedex.Text.Outline
     /// </summary>
     public sealed class OutlineEngineFactory
     {
-        private static readonly string CSharpEngName = "CSharp";
-        private static readonly string HtmlEngName = "Html";
+        private static readonly string CSharpEngineName = "CSharp";
+        private static readonly string HtmlEngineName = "Html";
         /// <summary>
         /// Keyed by engine name. The CSharp and Html properties fill it the first time each is
         /// read.
         /// </summary>
-        private static Dictionary<string, CodeOutlineEngline> engines = new Dictionary<string, CodeOutlineEngline>();
+        private static Dictionary<string, CodeOutlineEngine> engines = new Dictionary<string, CodeOutlineEngine>();
 
-        public static CodeOutlineEngline CSharp
+        public static CodeOutlineEngine CSharp
         {
             get
             {
                 // Check first and create only on a miss. Dictionary.Add throws on a duplicate key,
                 // so the engine must never be added twice.
-                CodeOutlineEngline engine = GetEngine(CSharpEngName);
+                CodeOutlineEngine engine = GetEngine(CSharpEngineName);
                 if (engine == null)
                 {
                     engine = CreateCSharpEngine();
-                    engines.Add(CSharpEngName, engine);
+                    engines.Add(CSharpEngineName, engine);
 
                 }
                 return engine;
             }
         }
 
-        public static CodeOutlineEngline Html
+        public static CodeOutlineEngine Html
         {
             get
             {
-                CodeOutlineEngline engine = GetEngine(HtmlEngName);
+                CodeOutlineEngine engine = GetEngine(HtmlEngineName);
                 if (engine == null)
                 {
                     engine = CreateHtmlEngine();
-                    engines.Add(HtmlEngName, engine);
+                    engines.Add(HtmlEngineName, engine);
 
                 }
                 return engine;
@@ -56,7 +56,7 @@ namespace Zendedex.Text.Outline
         /// Html property is what creates and registers those engines. A null name makes ContainsKey
         /// throw ArgumentNullException.
         /// </summary>
-        public static CodeOutlineEngline GetEngine(string name)
+        public static CodeOutlineEngine GetEngine(string name)
         {
             if (engines.ContainsKey(name))
             {
@@ -68,7 +68,7 @@ namespace Zendedex.Text.Outline
             }
         }
 
-        private static CodeOutlineEngline CreateCSharpEngine()
+        private static CodeOutlineEngine CreateCSharpEngine()
         {
             // Every separator becomes a word of its own even without blanks around it, so "{" and
             // "}" reach the brace patterns as single words, and a quote right after "=" starts a
@@ -105,7 +105,7 @@ namespace Zendedex.Text.Outline
                 new SyntaxItem<char>(null, null, 0, null, null,
                     new SyntaxItemOperations.SyntaxItemMatchOperation<char>[] { new NotInOperation<char>(new char[]{'\r','\n'}) })
             });
-            //mulitiply comment syntax
+            //multi-line comment syntax
             syntax[3] = new Syntax<char>(new ISyntaxItem<char>[] { 
                 new SyntaxItem<char>(null, null, '/'),
                 new SyntaxItem<char>(null, null, '*'),
@@ -125,7 +125,7 @@ namespace Zendedex.Text.Outline
 
             // Splitting uses the separators, blanks and syntaxes above; every statement parser
             // below matches against the words this buffer produces.
-            CodeOutlineEngline engine = new CodeOutlineEngline(new WordBuffer(separator, blanks, syntax));
+            CodeOutlineEngine engine = new CodeOutlineEngine(new WordBuffer(separator, blanks, syntax));
 
             #region Create statement parsers
 
@@ -162,19 +162,19 @@ namespace Zendedex.Text.Outline
             };
 
             //Operations
-            InOperation<Word> memberStartOp = new InOperation<Word>(WordToStringConventor, wordMemberStart);
+            InOperation<Word> memberStartOp = new InOperation<Word>(WordToStringConverter, wordMemberStart);
             // Allows any word except an access modifier, a brace or an angle bracket, so a type
             // name or generic argument cannot swallow the "<", ">" or "{" that the next pattern
             // item must see.
-            NotInOperation<Word> memberClassStartOp = new NotInOperation<Word>(WordToStringConventor, wordSpaceMemberStart);
+            NotInOperation<Word> memberClassStartOp = new NotInOperation<Word>(WordToStringConverter, wordSpaceMemberStart);
             // Built but not used by any parser below.
-            NotInOperation<Word> classMemberStartOp = new NotInOperation<Word>(WordToStringConventor, wordClassMemberStart);
+            NotInOperation<Word> classMemberStartOp = new NotInOperation<Word>(WordToStringConverter, wordClassMemberStart);
 
             #endregion
             // Statement pattern pieces built once here; none of the parsers below in the shown
             // code uses them.
             SyntaxItem<Word> syntaxStatementItem = new SyntaxItem<Word>(null, null, 1, 1, GroupInformation.CreateGroupStart("statement", true),
-                new NotInOperation<Word>(WordToStringConventor, new Word[] { new Word(";"), new Word("}") }));
+                new NotInOperation<Word>(WordToStringConverter, new Word[] { new Word(";"), new Word("}") }));
             SyntaxItem<Word> syntaxBlockItem = new SyntaxItem<Word>(null, null, 0, null, null, new NotEqualOperation<Word>(new Word(";")));
             SyntaxItem<Word> syntaxStatementEnd = new SyntaxItem<Word>(null, null, new Word(";"), GroupInformation.CreateGroupEnd());
             SyntaxItem<Word> blockStart = new SyntaxItem<Word>(null, null, new Word("{"), GroupInformation.CreateGroupStart("block", true));
@@ -260,7 +260,7 @@ namespace Zendedex.Text.Outline
             return engine;
         }
 
-        private static CodeOutlineEngline CreateHtmlEngine()
+        private static CodeOutlineEngine CreateHtmlEngine()
         {
             // Unlike the C# set, "/" and "!" are separators here, so "</", "/>" and "<!" split
             // into the single words the HTML patterns expect. "," and "?" are dropped. "=" lets an
@@ -295,7 +295,7 @@ namespace Zendedex.Text.Outline
                 new SyntaxItem<char>(null, null, 0, null, null,
                     new SyntaxItemOperations.SyntaxItemMatchOperation<char>[] { new NotInOperation<char>(new char[]{'\r','\n'}) })
             });
-            //mulitiply comment syntax
+            //multi-line comment syntax
             syntax[3] = new Syntax<char>(new ISyntaxItem<char>[] { 
                 new SyntaxItem<char>(null, null, '/'),
                 new SyntaxItem<char>(null, null, '*'),
@@ -313,7 +313,7 @@ namespace Zendedex.Text.Outline
             });
             #endregion
 
-            CodeOutlineEngline engine = new CodeOutlineEngline(new WordBuffer(separator, blanks, syntax));
+            CodeOutlineEngine engine = new CodeOutlineEngine(new WordBuffer(separator, blanks, syntax));
 
             #region Create statement parsers
             // Matches "<!...>", such as a doctype or markup declaration. It is added first, ahead
@@ -367,7 +367,7 @@ namespace Zendedex.Text.Outline
         /// Converts a Word to the text that In and NotIn operations compare against their word
         /// lists.
         /// </summary>
-        private static string WordToStringConventor(Word word)
+        private static string WordToStringConverter(Word word)
         {
             return word.Code;
         }

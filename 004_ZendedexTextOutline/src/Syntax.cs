@@ -338,14 +338,14 @@ namespace Zendedex.Text.Outline
                     // Complex items are assumed to also implement IRestful. The nested session
                     // lives on across calls until it is obsoleted.
                     IRestful restfulItem = complexItem as IRestful;
-                    SessionBase session_ = syntaxSession.CurrentComplexItemSession;
-                    if (session_ == null)
+                    SessionBase complexItemSession = syntaxSession.CurrentComplexItemSession;
+                    if (complexItemSession == null)
                     {
-                        session_ = restfulItem.CreateSession();
-                        syntaxSession.CurrentComplexItemSession = session_;
+                        complexItemSession = restfulItem.CreateSession();
+                        syntaxSession.CurrentComplexItemSession = complexItemSession;
                     }
 
-                    handleResult = complexItem.Match(session_, value, syntaxSession, this);
+                    handleResult = complexItem.Match(complexItemSession, value, syntaxSession, this);
                     switch (handleResult)
                     {
                         case HandleResult.Failed:
@@ -354,7 +354,7 @@ namespace Zendedex.Text.Outline
                             if (syntaxSession.CurrentItemOccuranceTime >= complexItem.MinOccurance)
                             {
                                 syntaxSession.ToIncreaseItemIndex = true;
-                                notProcessedValues.AddRange(complexItem.GetNotProcessedValues(session_));
+                                notProcessedValues.AddRange(complexItem.GetNotProcessedValues(complexItemSession));
                                 keepLastestValue = true;
                                 if (syntaxSession.CurrentItemIndex == Items.Count - 1)
                                 {
@@ -386,7 +386,7 @@ namespace Zendedex.Text.Outline
 
                         case HandleResult.FinishedWithoutLastestValues:
                             syntaxSession.CurrentItemOccuranceTime++;
-                            notProcessedValues.AddRange(complexItem.GetNotProcessedValues(session_));
+                            notProcessedValues.AddRange(complexItem.GetNotProcessedValues(complexItemSession));
                             keepLastestValue = true;
 
                             handleResult = HandleResult.NeedNextValue;
@@ -417,9 +417,9 @@ namespace Zendedex.Text.Outline
 
                     // The nested run ended, so its error is copied up and the next repetition
                     // starts a fresh nested session.
-                    if (session_.Obsoleted)
-                    {// Is a inner sytaxItem process failed.
-                        syntaxSession.Error = session_.Error;
+                    if (complexItemSession.Obsoleted)
+                    {// An inner syntax item's run ended.
+                        syntaxSession.Error = complexItemSession.Error;
                         syntaxSession.CurrentComplexItemSession = null;
                     }
                 }
@@ -498,8 +498,8 @@ namespace Zendedex.Text.Outline
                 // ends the run, and processedIndex then points past that value.
                 for (processedIndex = 0; processedIndex < notProcessedValues.Count; processedIndex++)
                 {
-                    TValue value_ = notProcessedValues[processedIndex];
-                    handleResult = ProcessValue(session, value_);
+                    TValue notProcessedValue = notProcessedValues[processedIndex];
+                    handleResult = ProcessValue(session, notProcessedValue);
 
                     switch (handleResult)
                     {
@@ -599,14 +599,14 @@ namespace Zendedex.Text.Outline
             int groupEnd = -1;
             for (int i = groupStartIndex + 1; i < this.Items.Count; i++)
             {
-                GroupInformation group_i = Items[i].GroupInformation;
-                if (group_i != null)
+                GroupInformation groupInformation = Items[i].GroupInformation;
+                if (groupInformation != null)
                 {
-                    if (group_i.IsGroupStart)
+                    if (groupInformation.IsGroupStart)
                     {
                         i = FindGroupEndIndex(i);
                     }
-                    else if (group_i.IsGroupEnd)
+                    else if (groupInformation.IsGroupEnd)
                     {
                         groupEnd = i;
                         break;
@@ -647,8 +647,7 @@ namespace Zendedex.Text.Outline
         HandleResult IComplexSyntaxItem<TValue>.Match(SessionBase session, TValue value
             , Syntax<TValue>.SyntaxValueProcessSession syntaxSession, Syntax<TValue> syntax)
         {
-            HandleResult result = ProcessValue(session, value);
-            return result;
+            return ProcessValue(session, value);
         }
 
         /// <summary>

@@ -6,8 +6,7 @@ namespace Zendedex.Text.Outline {
 	/// </summary>
 	public class SyntaxCollection<T> : List<Syntax<T>> {
 		public SyntaxFilter<T> GetFilter() {
-			SyntaxFilter<T> n = new SyntaxFilter<T>(this);
-			return n;
+			return new SyntaxFilter<T>(this);
 		}
 	}
 }

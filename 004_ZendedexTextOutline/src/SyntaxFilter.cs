@@ -62,10 +62,10 @@ namespace Zendedex.Text.Outline
         {
             get
             {
-                Syntax<T> syn = FilteredSyntax;
-                if (FilteredSyntax != null)
+                Syntax<T> syntax = FilteredSyntax;
+                if (syntax != null)
                 {
-                    return GetSession(syn);
+                    return GetSession(syntax);
                 }
                 return null;
             }
@@ -83,10 +83,10 @@ namespace Zendedex.Text.Outline
 
             this.candidates.AddRange(Syntaxes);
             
-            foreach (Syntax<T> si in candidates)
+            foreach (Syntax<T> syntax in candidates)
             {
-                SessionBase session = si.CreateSession();
-                sessions.Add(si.GetHashCode(), session);
+                SessionBase session = syntax.CreateSession();
+                sessions.Add(syntax.GetHashCode(), session);
             }
         }
 
@@ -158,7 +158,7 @@ namespace Zendedex.Text.Outline
         /// Empty while still narrowing. All inputs are returned when every candidate failed. Only
         /// the last input is returned when the winner finished without it.
         /// </summary>
-        public T[] GetNotPrecessedValues()
+        public T[] GetNotProcessedValues()
         {
             if (NeedsValue)
             {

@@ -75,7 +75,7 @@ namespace Zendedex.Text.Outline
 		/// On the first word, creates the element and queues an action that appends it and moves
 		/// into it, so later AppendChild actions land inside it.
 		/// </summary>
-		public HandleResult HandleWord(SessionBase session, CodeOutlineEngline engine, Word word, Zendedex.ContainerModel.IContainerItem<CodeOutlineEngline.ParserInfo> currentBranch, OutlineBuildingActionCollection actions)
+		public HandleResult HandleWord(SessionBase session, CodeOutlineEngine engine, Word word, Zendedex.ContainerModel.IContainerItem<CodeOutlineEngine.ParserInfo> currentBranch, OutlineBuildingActionCollection actions)
 		{
 			SyntaxStatementParserSession typedSession = CheckAndConvertSession(session);
 			HandleResult result = HandleResult.NeedNextValue;
@@ -214,7 +214,7 @@ namespace Zendedex.Text.Outline
 
 		private static SyntaxStatementParserSession CheckAndConvertSession(SessionBase session)
 		{
-			var typedSession = session as SyntaxStatementParserSession; ;
+			var typedSession = session as SyntaxStatementParserSession;
 			if (typedSession == null)
 			{
 				throw new ArgumentException("The session object is null or is not of type SyntaxElementParserSession.", "session");
@@ -231,18 +231,18 @@ namespace Zendedex.Text.Outline
 		/// existing attribute of that name may make Add throw, which is rewrapped with the name and
 		/// value.
 		/// </summary>
-		protected void ApplyStatementAttribute(Word word, SyntaxStatementParserSession typedSession, ISyntaxItem<Word> sItem)
+		protected void ApplyStatementAttribute(Word word, SyntaxStatementParserSession typedSession, ISyntaxItem<Word> syntaxItem)
 		{
-			if (!string.IsNullOrEmpty(sItem.AttributeName))
+			if (!string.IsNullOrEmpty(syntaxItem.AttributeName))
 			{
 				try
 				{
-					Attribute attribute = new Attribute(sItem.AttributeName, word.Code);
+					Attribute attribute = new Attribute(syntaxItem.AttributeName, word.Code);
 					typedSession.CurrentElement.Attributes.Add(attribute);
 				}
 				catch (Exception ex)
 				{
-					throw new CodeElementParseException("Cannot set attribute \"{0}\" = \"{1}\" to element, error occurred:\r\n{2}".FormatString(sItem.AttributeName, word.Code, ex.Message), ex);
+					throw new CodeElementParseException("Cannot set attribute \"{0}\" = \"{1}\" to element, error occurred:\r\n{2}".FormatString(syntaxItem.AttributeName, word.Code, ex.Message), ex);
 				}
 			}
 		}

@@ -139,7 +139,7 @@ namespace Zendedex.Text.Outline
 			return new TextPosition(CurrentIndex, CurrentLineNo, CurrentColumnIndex);
 		}
 
-		public TextPosition GetMarketPosition()
+		public TextPosition GetMarkedPosition()
 		{
 			return new TextPosition(markedPosition);
 		}

@@ -14,16 +14,16 @@ namespace Zendedex.Text.Outline {
 		public WordBuffer() {
 			buffer = new StringBuilder();
 			SpecialSingleCharacterWords = new List<char>();
-			SeplitorSymbols = new List<char>();
+			SeparatorSymbols = new List<char>();
 			bufferedWords = new Queue<Word>();
 			LiteralSyntax = new SyntaxCollection<char>();
 			positionTracker = new TextPositionTracker();
 		}
 
-		public WordBuffer(char[] specialSingleCharacterWords, char[] seplitorSymbols, params Syntax<char>[] literalSyntax)
+		public WordBuffer(char[] specialSingleCharacterWords, char[] separatorSymbols, params Syntax<char>[] literalSyntax)
 			: this() {
 			SpecialSingleCharacterWords = new List<char>(specialSingleCharacterWords);
-			SeplitorSymbols = new List<char>(seplitorSymbols);
+			SeparatorSymbols = new List<char>(separatorSymbols);
 			NewLineIndicator = new List<char>();
 			SpecialCharacters = new List<char>();
 			NewLineIndicator.Add('\n');
@@ -33,7 +33,7 @@ namespace Zendedex.Text.Outline {
 		}
 
 		public List<char> SpecialSingleCharacterWords { get; private set; }
-		public List<char> SeplitorSymbols { get; private set; }
+		public List<char> SeparatorSymbols { get; private set; }
 		public List<char> NewLineIndicator { get; private set; }
 		public List<char> SpecialCharacters { get; private set; }
 		public SyntaxCollection<char> LiteralSyntax { get; private set; }
@@ -65,33 +65,31 @@ namespace Zendedex.Text.Outline {
 			// An active literal session receives every character until it finishes or becomes
 			// obsolete.
 			if (currentSyntax != null && !currentSyntaxSession.Obsoleted) {
-				{
-					buffer.Append(c);
+				buffer.Append(c);
 
-					var result = currentSyntax.ProcessValue(currentSyntaxSession, c);
-					switch (result) {
-						case HandleResult.Finished:
-							EnqueBuffer(out word);
-							word.IsLiteral = true;
-							break;
-						case HandleResult.FinishedWithoutLastestValues:
-							// The last character belongs to the next word. It is untracked and
-							// removed here, then fed again through Buffer.
-							positionTracker.Untrack();
-							buffer.Remove(buffer.Length - 1, 1);
-							EnqueBuffer(out word);
-							word.IsLiteral = true;
-							Buffer(c);// RePass the last value.
-							return;
-						case HandleResult.Failed:
-							// syntax error happens here.
-							throw new CodeElementParseException(string.Format("The code \"{0}\"(line {1} column {2}) cannot be parsed. \r\n\r\nError:\r\n{3}", c, positionTracker.CurrentLineNo, positionTracker.CurrentColumnIndex, currentSyntaxSession.Error == null ? "No message." : currentSyntaxSession.Error.Message));
-					}
+				var result = currentSyntax.ProcessValue(currentSyntaxSession, c);
+				switch (result) {
+					case HandleResult.Finished:
+						EnqueueBuffer(out word);
+						word.IsLiteral = true;
+						break;
+					case HandleResult.FinishedWithoutLastestValues:
+						// The last character belongs to the next word. It is untracked and
+						// removed here, then fed again through Buffer.
+						positionTracker.Untrack();
+						buffer.Remove(buffer.Length - 1, 1);
+						EnqueueBuffer(out word);
+						word.IsLiteral = true;
+						Buffer(c);// RePass the last value.
+						return;
+					case HandleResult.Failed:
+						// syntax error happens here.
+						throw new CodeElementParseException(string.Format("The code \"{0}\"(line {1} column {2}) cannot be parsed. \r\n\r\nError:\r\n{3}", c, positionTracker.CurrentLineNo, positionTracker.CurrentColumnIndex, currentSyntaxSession.Error == null ? "No message." : currentSyntaxSession.Error.Message));
+				}
 
-					if (currentSyntaxSession.Obsoleted) {
-						currentSyntaxSession = null;
-						currentSyntax = null;
-					}
+				if (currentSyntaxSession.Obsoleted) {
+					currentSyntaxSession = null;
+					currentSyntax = null;
 				}
 			} else {
 				// Separators and special characters are only handled immediately at a word
@@ -131,20 +129,20 @@ namespace Zendedex.Text.Outline {
 		}
 
 		bool _Buffer_HandleSymbolsAndSpecial(char c) {
-			if (SeplitorSymbols.Contains(c)) {
+			if (SeparatorSymbols.Contains(c)) {
 				// Untracking first lets the word just ended stop before the separator; it is then
 				// re-tracked.
 				positionTracker.Untrack();
 				Word word;
-				EnqueBuffer(out word);
+				EnqueueBuffer(out word);
 				positionTracker.Track(c);
 				return true;
 			} else if (SpecialSingleCharacterWords.Contains(c)) {
 				positionTracker.Untrack();
 				Word word;
-				EnqueBuffer(out word);
+				EnqueueBuffer(out word);
 				positionTracker.Track(c);
-				EnqueToBuffer(c, out word);
+				EnqueueToBuffer(c, out word);
 				return true;
 			} else {
 				return false;
@@ -173,7 +171,7 @@ namespace Zendedex.Text.Outline {
 			if (!literalSyntaxFilter.NeedsValue || !literalSyntaxFilter.Filter(c)) {
 				foundSyntax = literalSyntaxFilter.FilteredSyntax;
 				foundSyntaxSession = literalSyntaxFilter.FilteredSyntaxSession;
-				notProcessedValues = literalSyntaxFilter.GetNotPrecessedValues();
+				notProcessedValues = literalSyntaxFilter.GetNotProcessedValues();
 
 				return foundSyntax != null;
 			}
@@ -205,19 +203,18 @@ namespace Zendedex.Text.Outline {
 		Queue<Word> bufferedWords;
 		Syntax<char> currentSyntax;
 		SessionBase currentSyntaxSession;
-		bool enableSyntaxProcessHistory;
 		TextPositionTracker positionTracker;
 
 		/// <summary>
 		/// An empty buffer produces no word (word is null), but the start mark is still cleared.
 		/// </summary>
-		void EnqueBuffer(out Word word) {
+		void EnqueueBuffer(out Word word) {
 			word = null;
 			if (buffer.Length > 0) {
 				word = new Word(buffer.ToString());
 				bufferedWords.Enqueue(word);
 				buffer.Remove(0, buffer.Length);
-				word.StartPosition = positionTracker.GetMarketPosition();
+				word.StartPosition = positionTracker.GetMarkedPosition();
 				word.EndPosition = positionTracker.GetCurrentPosition();
 			}
 
@@ -227,7 +224,7 @@ namespace Zendedex.Text.Outline {
 		/// <summary>
 		/// Single-character words start and end at the same position.
 		/// </summary>
-		void EnqueToBuffer(char c, out Word word) {
+		void EnqueueToBuffer(char c, out Word word) {
 			EnsureCurrentWordStartPositionSet(c);
 			word = new Word(c.ToString());
 			word.StartPosition = positionTracker.GetCurrentPosition();

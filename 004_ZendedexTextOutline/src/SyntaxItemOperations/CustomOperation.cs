@@ -5,17 +5,17 @@ namespace Zendedex.Text.Outline.SyntaxItemOperations
 	/// </summary>
 	public class CustomOperation<TValue>: SyntaxItemMatchOperation<TValue>
 	{
-		private Processer<TValue> processer;
-		public CustomOperation(Processer<TValue> processer)
+		private Processor<TValue> processor;
+		public CustomOperation(Processor<TValue> processor)
 		{
-			this.processer = processer;
+			this.processor = processor;
 		}
 
 		#region SyntaxItemMatchOperation<TValue> 成员
 
 		public override bool Process(TValue value, Syntax<TValue>.SyntaxValueProcessSession session, Syntax<TValue> syntax, out SessionError error)
 		{
-			return processer(value, session, syntax, out error);
+			return processor(value, session, syntax, out error);
 		}
 
 		#endregion

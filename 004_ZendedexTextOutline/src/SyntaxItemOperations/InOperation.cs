@@ -22,15 +22,15 @@ namespace Zendedex.Text.Outline.SyntaxItemOperations
 		/// Precomputes the display strings and hashes. The converter, when given, decides the hash
 		/// for both the stored values and the incoming ones.
 		/// </summary>
-		public InOperation(Converter<TValue, string> valuesConventor, params TValue[] values) {
+		public InOperation(Converter<TValue, string> valuesConverter, params TValue[] values) {
 			Values = new ReadOnlyCollection<TValue>(values);
 			ConvertedValues = new List<string>();
 			ConvertedValuesHashCode = new List<int>();
-			ValuesConventor = valuesConventor;
-			if (valuesConventor != null) {
+			ValuesConverter = valuesConverter;
+			if (valuesConverter != null) {
 				string s;
 				foreach (TValue v in values) {
-					s = valuesConventor(v);
+					s = valuesConverter(v);
 					ConvertedValues.Add(s);
 					// A converter returning null throws here.
 					ConvertedValuesHashCode.Add(s.GetHashCode());
@@ -46,7 +46,7 @@ namespace Zendedex.Text.Outline.SyntaxItemOperations
 		}
 
 		public ReadOnlyCollection<TValue> Values { get; private set; }
-		Converter<TValue, string> ValuesConventor { get; set; }
+		Converter<TValue, string> ValuesConverter { get; set; }
 		List<int> ConvertedValuesHashCode { get; set; }
 		List<string> ConvertedValues { get; set; }
 
@@ -56,9 +56,9 @@ namespace Zendedex.Text.Outline.SyntaxItemOperations
 		}
 		public override bool Process(TValue value, Syntax<TValue>.SyntaxValueProcessSession session, Syntax<TValue> syntax, out SessionError error) {
 			int v = -1;
-			if (ValuesConventor != null) {
+			if (ValuesConverter != null) {
 				// Must hash the same way the constructor did.
-				v = ValuesConventor(value).GetHashCode();
+				v = ValuesConverter(value).GetHashCode();
 			} else {
 				v = value.GetHashCode();
 			}

@@ -23,15 +23,15 @@ namespace Zendedex.Text.Outline.SyntaxItemOperations
 		/// value. With a converter, hashes come from the converted string; without one, from the
 		/// value itself.
 		/// </summary>
-		public NotInOperation(Converter<TValue, string> valuesConventor, params TValue[] values) {
+		public NotInOperation(Converter<TValue, string> valuesConverter, params TValue[] values) {
 			Values = new ReadOnlyCollection<TValue>(values);
 			ConvertedValues = new List<string>();
 			ConvertedValuesHashCode = new List<int>();
-			ValuesConventor = valuesConventor;
-			if (valuesConventor != null) {
+			ValuesConverter = valuesConverter;
+			if (valuesConverter != null) {
 				string s;
 				foreach (TValue v in values) {
-					s = valuesConventor(v);
+					s = valuesConverter(v);
 					ConvertedValues.Add(s);
 					// A converter returning null throws here, because GetHashCode is called on the
 					// result.
@@ -48,7 +48,7 @@ namespace Zendedex.Text.Outline.SyntaxItemOperations
 		}
 
 		public ReadOnlyCollection<TValue> Values { get; private set; }
-		Converter<TValue, string> ValuesConventor { get; set; }
+		Converter<TValue, string> ValuesConverter { get; set; }
 		List<int> ConvertedValuesHashCode { get; set; }
 		List<string> ConvertedValues { get; set; }
 
@@ -59,9 +59,9 @@ namespace Zendedex.Text.Outline.SyntaxItemOperations
 		}
 		public override bool Process(TValue value, Syntax<TValue>.SyntaxValueProcessSession session, Syntax<TValue> syntax, out SessionError error) {
 			int v = -1;
-			if (ValuesConventor != null) {
+			if (ValuesConverter != null) {
 				// Must hash the same way the constructor did, or lookups would never match.
-				v = ValuesConventor(value).GetHashCode();
+				v = ValuesConverter(value).GetHashCode();
 			} else {
 				v = value.GetHashCode();
 			}
