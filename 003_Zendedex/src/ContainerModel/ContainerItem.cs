@@ -190,7 +190,7 @@ namespace Zendedex.ContainerModel
             return String.Format("Value=\"{2}\", ItemsCount={3}, Name=\"{0}\", Path=\"{1}\"", Name, ItemPath, Value, Items.Count);
         }
 
-        #region IClonable Members
+        #region ICloneable Members
 
         public virtual object Clone()
         {

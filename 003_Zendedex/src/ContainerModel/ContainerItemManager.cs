@@ -43,17 +43,17 @@ namespace Zendedex.ContainerModel
         #endregion
         #region Constructors
 
-        public ContainerItemManager(string pathSeperator)
+        public ContainerItemManager(string pathSeparator)
         {
             // A null or empty separator would make every path unsplittable, so it falls back to a
             // backslash.
-            if (string.IsNullOrEmpty(pathSeperator))
+            if (string.IsNullOrEmpty(pathSeparator))
             {
                 ItemPathSeparator = "\\";
             }
             else
             {
-                ItemPathSeparator = pathSeperator;
+                ItemPathSeparator = pathSeparator;
             }
             // Initialize is virtual and runs here before a derived constructor body, so an
             // override sees derived fields still unset.
@@ -208,7 +208,7 @@ namespace Zendedex.ContainerModel
 
             // StringSplitOptions.None keeps empty segments, so "Root\\A" asks for a child with an
             // empty name and fails the lookup.
-            string[] names = itemFullPath.Split(Utility.ToArray<string>(new string[] { ItemPathSeparator }), StringSplitOptions.None);
+            string[] names = itemFullPath.Split(Utility.ToArray(ItemPathSeparator), StringSplitOptions.None);
 
             IContainerItem<T> result = null;
             // The first segment must match the root's name exactly; a path of only that name
@@ -264,7 +264,7 @@ namespace Zendedex.ContainerModel
                 throw new ArgumentNullException("name");
             }
 
-            string[] names = itemFullPath.Split(Utility.ToArray<string>(new string[] { ItemPathSeparator }), StringSplitOptions.None);
+            string[] names = itemFullPath.Split(Utility.ToArray(ItemPathSeparator), StringSplitOptions.None);
 
             IContainerItem<T> result = Root;
             if (names[0] == Root.Name)
@@ -525,21 +525,21 @@ namespace Zendedex.ContainerModel
             }
         }
 
-        private void OnItemMoved(IContainerItem<T> item, IContainerItem<T> origionalContainer)
+        private void OnItemMoved(IContainerItem<T> item, IContainerItem<T> originalContainer)
         {
             EventHandler<ContainerItemMoveEventArgs<T>> handler = ItemMoved;
             if (handler != null)
             {
-                handler(this, new ContainerItemMoveEventArgs<T>(origionalContainer, item, ContainerItemAction.Move));
+                handler(this, new ContainerItemMoveEventArgs<T>(originalContainer, item, ContainerItemAction.Move));
             }
         }
 
-        private void OnItemRemoved(IContainerItem<T> item, IContainerItem<T> origionalContainer)
+        private void OnItemRemoved(IContainerItem<T> item, IContainerItem<T> originalContainer)
         {
             EventHandler<ContainerItemMoveEventArgs<T>> handler = ItemRemoved;
             if (handler != null)
             {
-                handler(this, new ContainerItemMoveEventArgs<T>(origionalContainer, item, ContainerItemAction.Remove));
+                handler(this, new ContainerItemMoveEventArgs<T>(originalContainer, item, ContainerItemAction.Remove));
             }
         }
 

@@ -68,7 +68,7 @@ namespace Zendedex.ContainerModel
 
         #endregion
 
-        #region IClonable Members
+        #region ICloneable Members
 
         public virtual object Clone()
         {

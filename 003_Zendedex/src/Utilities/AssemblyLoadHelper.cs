@@ -14,15 +14,11 @@ namespace Zendedex.Utilities
         /// <param name="provider">The object that could have (Custom ) attribute(s).</param>
         /// <param name="inherit">Whether attributes of base class/interface are also to be checked.</param>
         /// <returns>The System.Attribute instance, if not found, null is returned.</returns>
-        public static TAttbute GetAttribute<TAttbute>(ICustomAttributeProvider provider, bool inherit) where TAttbute : Attribute
+        public static TAttribute GetAttribute<TAttribute>(ICustomAttributeProvider provider, bool inherit) where TAttribute : Attribute
         {
             // If the attribute is missing, the result is null, because the "as" cast turns a
             // missing attribute into null.
-            object ret = GetAttribute(provider, typeof(TAttbute), inherit);
-
-            TAttbute typedRet = ret as TAttbute;
-
-            return typedRet;
+            return GetAttribute(provider, typeof(TAttribute), inherit) as TAttribute;
         }
         /// <summary>
         /// Get System.Attribute from the target object, if not found, null is returned.

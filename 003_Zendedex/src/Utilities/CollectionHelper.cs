@@ -125,8 +125,7 @@ namespace Zendedex.Utilities
                     strings.Add(valueStr);
                 }
             }
-            string ret = String.Join(separator, strings.ToArray());
-            return ret;
+            return String.Join(separator, strings.ToArray());
         }
 
         public static string ToString(IEnumerable collection, string separator, bool removeEmptyStringEntry)
@@ -141,8 +140,7 @@ namespace Zendedex.Utilities
                     strings.Add(valueStr);
                 }
             }
-            string ret = String.Join(separator, strings.ToArray());
-            return ret;
+            return String.Join(separator, strings.ToArray());
         }
     }
 }

@@ -6,7 +6,7 @@ namespace Zendedex.Utilities
     public class StringHelper
     {
         /// <summary>  
-        /// Convert the passed srting to the backslashed formatted one by replacing 
+        /// Convert the passed string to the backslashed formatted one by replacing 
         /// " with \", \ with \\ and so on. 
         /// Results is like VS code forma
         /// </summary>  

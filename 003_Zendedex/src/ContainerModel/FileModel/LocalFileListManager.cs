@@ -23,7 +23,7 @@ namespace Zendedex.ContainerModel.FileModel
             Initialize();
         }
         #endregion
-        #region Overrided Methods
+        #region Overridden Methods
         protected override IContainerItem<LocalFile> CreateRoot()
         {
             return new LocalFileRoot(this, autoLoadDrives);
