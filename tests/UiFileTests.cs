@@ -369,7 +369,7 @@ namespace LineCounter.Tests
                 {
                     list.ShowDirectory(top, false);
                     view.Items[0].Selected = true;
-                    view.ContextMenuStrip.Items["toolStripMenuItem_Lunch"].PerformClick();
+                    view.ContextMenuStrip.Items["toolStripMenuItem_Launch"].PerformClick();
                     for (int i = 0; i < 50 && !File.Exists(marker); i++)
                         Thread.Sleep(100);
                     Assert.True(File.Exists(marker));

@@ -328,16 +328,16 @@ namespace LineCounter.Tests
         [Fact]
         public void ToggleShowsAndHidesTheDetailedPanel()
         {
-            var splitter = new ImageSplitterPanel { DeatiledPanel = Zendedex.UI.Controls.SplitterPanel.Panel1 };
+            var splitter = new ImageSplitterPanel { DetailedPanel = Zendedex.UI.Controls.SplitterPanel.Panel1 };
             using (Ui.Host(splitter))
             {
-                Assert.False(splitter.DetailedPanelExpended);
+                Assert.False(splitter.DetailedPanelExpanded);
                 Assert.False(splitter.Panel1.Visible);
                 splitter.ToggleDetailedPanel();
-                Assert.True(splitter.DetailedPanelExpended);
+                Assert.True(splitter.DetailedPanelExpanded);
                 Assert.True(splitter.Panel1.Visible);
                 splitter.EnsureDetailedPanelVisible();
-                Assert.True(splitter.DetailedPanelExpended);
+                Assert.True(splitter.DetailedPanelExpanded);
                 splitter.ToggleDetailedPanel();
                 Assert.False(splitter.Panel1.Visible);
             }
@@ -346,7 +346,7 @@ namespace LineCounter.Tests
         [Fact]
         public void ASplitterClickOpensTheDetailedPanelInsideTheControl()
         {
-            var splitter = new ImageSplitterPanel { DeatiledPanel = Zendedex.UI.Controls.SplitterPanel.Panel2 };
+            var splitter = new ImageSplitterPanel { DetailedPanel = Zendedex.UI.Controls.SplitterPanel.Panel2 };
             using (Ui.Host(splitter))
             {
                 // A click on the splitter: pressed and released in place, then clicked.

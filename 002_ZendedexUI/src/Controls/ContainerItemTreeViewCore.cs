@@ -36,7 +36,7 @@ namespace Zendedex.UI.Controls
             ShowManagerItems(manager, 1);
         }
 
-        public void ShowManagerItems(ContainerItemManager<T> manager, int initExpendLevel)
+        public void ShowManagerItems(ContainerItemManager<T> manager, int initExpandLevel)
         {
             // Unsubscribe from the previous manager first, or its events would keep changing this
             // tree.
@@ -48,16 +48,16 @@ namespace Zendedex.UI.Controls
             if(manager != null)
             {
                 EnterManagerMode(manager);
-                ShowItem(manager.Root, initExpendLevel);
+                ShowItem(manager.Root, initExpandLevel);
             }
             else
             {
                 // A null manager leaves the tree empty and out of manager mode.
-                ShowItem(null, initExpendLevel);
+                ShowItem(null, initExpandLevel);
             }
         }
 
-        public void ShowItem(IContainerItem<T> item, int initExpendLevel)
+        public void ShowItem(IContainerItem<T> item, int initExpandLevel)
         {
             if(IsManagerMode)
             {
@@ -78,7 +78,7 @@ namespace Zendedex.UI.Controls
                     ContainerItemTreeViewCore<T>.ContainerItemNode containerItemNode = this.CreateTreeNode(item, this.RootNodeDefaultText);
                     this.AppendSubItems(item, containerItemNode);
                     this.Nodes.Add(containerItemNode);
-                    this.ExpendNode(containerItemNode, initExpendLevel);
+                    this.ExpandNode(containerItemNode, initExpandLevel);
                 }
                 else
                 {
@@ -94,7 +94,7 @@ namespace Zendedex.UI.Controls
                             // by one, but zero stays zero (collapsed). For example, level 2
                             // expands each top node one level. A negative level never reaches
                             // zero, so every level is built and expanded.
-                            this.ExpendNode(node, (initExpendLevel == 0) ? 0 : (initExpendLevel - 1));
+                            this.ExpandNode(node, (initExpandLevel == 0) ? 0 : (initExpandLevel - 1));
                         }
                     }
                 }
@@ -106,26 +106,26 @@ namespace Zendedex.UI.Controls
         }
 
         /// <summary>
-        /// Set while ExpendNode expands a node. ExpendNode has already built the children, so
+        /// Set while ExpandNode expands a node. ExpandNode has already built the children, so
         /// OnBeforeExpand must not build them again.
         /// </summary>
-        bool ignoreBeforeExpendEvent = false;
+        bool ignoreBeforeExpandEvent = false;
 
         /// <summary>
         /// Zero collapses the node. Any other level builds the node's children, expands it and
         /// recurses with the level minus one.
         /// </summary>
-        protected void ExpendNode(TreeNode node, int expendLevel)
+        protected void ExpandNode(TreeNode node, int expandLevel)
         {
-            if (expendLevel != 0)
+            if (expandLevel != 0)
             {
-                this.ignoreBeforeExpendEvent = true;
-                this._OnBeforeExpend(node as ContainerItemNode);
+                this.ignoreBeforeExpandEvent = true;
+                this._OnBeforeExpand(node as ContainerItemNode);
                 node.Expand();
-                this.ignoreBeforeExpendEvent = false;
+                this.ignoreBeforeExpandEvent = false;
                 foreach (TreeNode node2 in node.Nodes)
                 {
-                    this.ExpendNode(node2, expendLevel - 1);
+                    this.ExpandNode(node2, expandLevel - 1);
                 }
             }
             else
@@ -162,7 +162,7 @@ namespace Zendedex.UI.Controls
         /// taken before filtering, so such a node can open empty. A node without items is marked
         /// built and never revisited.
         /// </summary>
-        private void AppendMockdSubItems(IContainerItem<T> item, ContainerItemTreeViewCore<T>.ContainerItemNode node)
+        private void AppendMockedSubItems(IContainerItem<T> item, ContainerItemTreeViewCore<T>.ContainerItemNode node)
         {
             node.Nodes.Clear();
             if (item.Items.Count > 0)
@@ -327,7 +327,7 @@ namespace Zendedex.UI.Controls
                 parentNodes.Add(node);
                 OnFormatContainerItem(this, new ContainerItemTreeNodeEventArgs<T>(e.Item, node));
                 // Like a node built on expand, it gets a placeholder when it has children.
-                AppendMockdSubItems(e.Item, node);
+                AppendMockedSubItems(e.Item, node);
             }
         }
 
@@ -403,9 +403,9 @@ namespace Zendedex.UI.Controls
         protected override void OnBeforeExpand(TreeViewCancelEventArgs e)
         {
             base.OnBeforeExpand(e);
-            if (!ignoreBeforeExpendEvent)
+            if (!ignoreBeforeExpandEvent)
             {
-                this._OnBeforeExpend(e.Node as ContainerItemNode);
+                this._OnBeforeExpand(e.Node as ContainerItemNode);
             }
         }
 
@@ -413,7 +413,7 @@ namespace Zendedex.UI.Controls
         /// Builds the node's children and gives each new child a placeholder, so glyphs appear only
         /// where items exist. Redraw is suspended meanwhile.
         /// </summary>
-        private void _OnBeforeExpend(ContainerItemNode node)
+        private void _OnBeforeExpand(ContainerItemNode node)
         {
             this.BeginUpdate();
             var item = node.Item;
@@ -429,7 +429,7 @@ namespace Zendedex.UI.Controls
                 {
                     if (n.SubItemContent == ContainerItemTreeViewCore<T>.SubItemContent.NotChecked)
                     {
-                        this.AppendMockdSubItems(n.Item, n);
+                        this.AppendMockedSubItems(n.Item, n);
                     }
                 }
             }

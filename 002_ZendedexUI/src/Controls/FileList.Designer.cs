@@ -18,7 +18,7 @@ namespace Zendedex.UI.Controls {
 			this.columnHeader_Lines = new System.Windows.Forms.ColumnHeader();
 			this.columnHeader_Size = new System.Windows.Forms.ColumnHeader();
 			this.contextMenuStrip_FileList = new System.Windows.Forms.ContextMenuStrip(this.components);
-			this.toolStripMenuItem_Lunch = new System.Windows.Forms.ToolStripMenuItem();
+			this.toolStripMenuItem_Launch = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripSeparator();
 			this.toolStripMenuItem_RemoveSelectedFiles = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuItem_RemoveAll = new System.Windows.Forms.ToolStripMenuItem();
@@ -67,20 +67,20 @@ namespace Zendedex.UI.Controls {
 			// contextMenuStrip_FileList
 			// 
 			this.contextMenuStrip_FileList.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-			this.toolStripMenuItem_Lunch,
+			this.toolStripMenuItem_Launch,
 			this.toolStripMenuItem1,
 			this.toolStripMenuItem_RemoveSelectedFiles,
 			this.toolStripMenuItem_RemoveAll});
 			this.contextMenuStrip_FileList.Name = "contextMenuStrip_FileList";
 			this.contextMenuStrip_FileList.Size = new System.Drawing.Size(191, 76);
 			// 
-			// toolStripMenuItem_Lunch
+			// toolStripMenuItem_Launch
 			// 
-			this.toolStripMenuItem_Lunch.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Bold);
-			this.toolStripMenuItem_Lunch.Name = "toolStripMenuItem_Lunch";
-			this.toolStripMenuItem_Lunch.Size = new System.Drawing.Size(190, 22);
-			this.toolStripMenuItem_Lunch.Text = "&Lunch";
-			this.toolStripMenuItem_Lunch.Click += new System.EventHandler(this.toolStripMenuItem_Lunch_Click);
+			this.toolStripMenuItem_Launch.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Bold);
+			this.toolStripMenuItem_Launch.Name = "toolStripMenuItem_Launch";
+			this.toolStripMenuItem_Launch.Size = new System.Drawing.Size(190, 22);
+			this.toolStripMenuItem_Launch.Text = "&Lunch";
+			this.toolStripMenuItem_Launch.Click += new System.EventHandler(this.toolStripMenuItem_Launch_Click);
 			// 
 			// toolStripMenuItem1
 			// 
@@ -119,7 +119,7 @@ namespace Zendedex.UI.Controls {
 		private System.Windows.Forms.ColumnHeader columnHeader_File;
 		private System.Windows.Forms.ColumnHeader columnHeader_Lines;
 		private System.Windows.Forms.ColumnHeader columnHeader_Size;
-		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem_Lunch;
+		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem_Launch;
 		private System.Windows.Forms.ToolStripSeparator toolStripMenuItem1;
 		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem_RemoveSelectedFiles;
 		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem_RemoveAll;

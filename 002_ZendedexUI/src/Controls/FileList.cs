@@ -316,7 +316,7 @@ namespace Zendedex.UI.Controls {
 			return result;
 		}
 
-		private static void LunchFile(ListViewItem item) {
+		private static void LaunchFile(ListViewItem item) {
 			System.Diagnostics.Process.Start(((FileListItem)item).File.Value.FileFullName);
 		}
 
@@ -420,9 +420,9 @@ namespace Zendedex.UI.Controls {
 			}
 		}
 
-		private void toolStripMenuItem_Lunch_Click(object sender,EventArgs e) {
+		private void toolStripMenuItem_Launch_Click(object sender,EventArgs e) {
 			foreach(ListViewItem item in this.listView_FileList.SelectedItems) {
-				LunchFile(item);
+				LaunchFile(item);
 			}
 		}
 

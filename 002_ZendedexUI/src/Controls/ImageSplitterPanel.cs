@@ -15,11 +15,11 @@ namespace Zendedex.UI.Controls
         /// Selects which panel collapses. Any value other than Panel1 or Panel2 makes toggling do
         /// nothing.
         /// </summary>
-        SplitterPanel _clapsePanel;
+        SplitterPanel _detailedPanel;
 
-        Size detailPanelExpendedSize;
+        Size detailedPanelExpandedSize;
 
-        bool detailedPanelExpended;
+        bool detailedPanelExpanded;
 
         #region constructors
 
@@ -57,15 +57,15 @@ namespace Zendedex.UI.Controls
             }
         }
 
-        public bool DetailedPanelExpended
+        public bool DetailedPanelExpanded
         {
             get
             {
-                return detailedPanelExpended;
+                return detailedPanelExpanded;
             }
             protected set
             {
-                detailedPanelExpended = value;
+                detailedPanelExpanded = value;
             }
         }
         /// <summary>
@@ -120,15 +120,15 @@ namespace Zendedex.UI.Controls
         /// <summary>
         /// Gets or sets the target splitter panel.
         /// </summary>
-        public SplitterPanel DeatiledPanel
+        public SplitterPanel DetailedPanel
         {
             get
             {
-                return _clapsePanel;
+                return _detailedPanel;
             }
             set
             {
-                _clapsePanel = value;
+                _detailedPanel = value;
             }
         }
         #endregion
@@ -146,7 +146,7 @@ namespace Zendedex.UI.Controls
                 return;
             }
             Panel panel = null;
-            switch (DeatiledPanel)
+            switch (DetailedPanel)
             {
                 case SplitterPanel.Panel1:
                     panel = panel1;
@@ -157,26 +157,26 @@ namespace Zendedex.UI.Controls
                 default:
                     return;
             }
-            if (DetailedPanelExpended)
+            if (DetailedPanelExpanded)
             {
                 // Its size is kept: under Mono a click on the splitter sizes the hidden panel
                 // down to nothing, and it would then open out of sight.
-                detailPanelExpendedSize = panel.Size;
+                detailedPanelExpandedSize = panel.Size;
                 panel.Visible = false;
             }
             else
             {
-                panel.Size = detailPanelExpendedSize;
+                panel.Size = detailedPanelExpandedSize;
                 panel.Visible = true;
             }
             // The flag is flipped after the visibility change so that it always matches what is
             // shown.
-            DetailedPanelExpended = !DetailedPanelExpended;
+            DetailedPanelExpanded = !DetailedPanelExpanded;
         }
 
         public void EnsureDetailedPanelVisible()
         {
-            if(!DetailedPanelExpended)
+            if(!DetailedPanelExpanded)
             {
                 ToggleDetailedPanel();
             }
@@ -185,11 +185,11 @@ namespace Zendedex.UI.Controls
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            detailPanelExpendedSize = panel1.Size;
-            DetailedPanelExpended = panel1.Size.Height != 0;
+            detailedPanelExpandedSize = panel1.Size;
+            DetailedPanelExpanded = panel1.Size.Height != 0;
             // At run time a panel that starts expanded is collapsed. In the designer it stays as
             // laid out.
-            if (DetailedPanelExpended && !DesignMode)
+            if (DetailedPanelExpanded && !DesignMode)
             {
                 ToggleDetailedPanel();
             }

@@ -56,9 +56,9 @@ namespace Zendedex.UI.Controls{
 				Text = firstValue == null ? string.Empty : firstValue.ToString();
 
 				for (int col = 1; col < owner.Columns.Count; col++){
-					object value2 = propertyDescriptors[owner.Columns[col].Name].GetValue(value);
-					string strValue2 = value2 == null ? string.Empty : value2.ToString();
-					this.SubItems.Add(strValue2);
+					object cellValue = propertyDescriptors[owner.Columns[col].Name].GetValue(value);
+					string cellText = cellValue == null ? string.Empty : cellValue.ToString();
+					this.SubItems.Add(cellText);
 				}
 			}
 			public void Update(){ Update(Data); }
@@ -183,9 +183,9 @@ namespace Zendedex.UI.Controls{
 			CheckObjectType(value);
 
 			string name = GetItemName(value);
-			ListViewItem[] nametItems = Items.Find(name, false);
+			ListViewItem[] namedItems = Items.Find(name, false);
 
-			foreach (ListViewItem item in nametItems)
+			foreach (ListViewItem item in namedItems)
 				item.Remove();
 		}
 
@@ -196,9 +196,9 @@ namespace Zendedex.UI.Controls{
 
 			string name = GetItemName(value);
 			// An object with no row is ignored rather than added.
-			ListViewItem[] nametItems = Items.Find(name, false);
+			ListViewItem[] namedItems = Items.Find(name, false);
 
-			foreach (ListViewItem item in nametItems){
+			foreach (ListViewItem item in namedItems){
 				DataListItem dataItem = (DataListItem)item;
 				dataItem.Update(value);
 			}

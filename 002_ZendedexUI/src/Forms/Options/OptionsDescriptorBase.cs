@@ -8,10 +8,10 @@ namespace Zendedex.UI.Forms.Options
         {
             // Runs from the base constructor, before any derived constructor body, so overrides
             // cannot rely on state set there.
-            InitlializePages();
+            InitializePages();
         }
 
-        public virtual void InitlializePages() { }
+        public virtual void InitializePages() { }
 
         public abstract void ResetOptions();
 

@@ -17,7 +17,7 @@ namespace Zendedex.UI.Forms.Options
         /// Joins path segments into one tree node name, so page names must not contain it. For
         /// example, GetPageFullName("Fonts", "Editor", "Display") gives "Editor|Display|Fonts".
         /// </summary>
-        static readonly string NodePathSeperator = "|";
+        static readonly string NodePathSeparator = "|";
 
         #endregion
 
@@ -103,7 +103,7 @@ namespace Zendedex.UI.Forms.Options
             node = new TreeNode();
             node.Name = path;
             // A container node shows the last part of its path; AddOptions sets a page's text.
-            node.Text = path.Substring(path.LastIndexOf(NodePathSeperator) + 1);
+            node.Text = path.Substring(path.LastIndexOf(NodePathSeparator) + 1);
             string containerName = GetContainerName(path);
             if (string.IsNullOrEmpty(containerName))
             {
@@ -302,8 +302,8 @@ namespace Zendedex.UI.Forms.Options
         {
             if (path != null && path.Length > 0)
             {
-                string s = String.Join(NodePathSeperator, path);
-                return String.Format("{0}{1}{2}", s, NodePathSeperator, pageName);
+                string s = String.Join(NodePathSeparator, path);
+                return String.Format("{0}{1}{2}", s, NodePathSeparator, pageName);
             }
             return pageName;
         }
@@ -314,7 +314,7 @@ namespace Zendedex.UI.Forms.Options
         /// </summary>
         public static string GetContainerName(string fullName)
         {
-            int index = fullName.LastIndexOf(NodePathSeperator);
+            int index = fullName.LastIndexOf(NodePathSeparator);
             if (index >= 0)
             {
                 return fullName.Remove(index);

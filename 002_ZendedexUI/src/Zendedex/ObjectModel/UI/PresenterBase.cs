@@ -37,8 +37,8 @@ namespace Zendedex.ObjectModel.UI
 
             if (View != null)
             {
-                ((IView)View).Closed -= new EventHandler(OnViewClosed);
-                ((IView)View).Loaded -= new EventHandler(OnViewLoaded);
+                View.Closed -= new EventHandler(OnViewClosed);
+                View.Loaded -= new EventHandler(OnViewLoaded);
 
                 OnViewRemoved(View);
             }
@@ -47,8 +47,8 @@ namespace Zendedex.ObjectModel.UI
 
             if (view != null)
             {
-                ((IView)view).Closed += new EventHandler(OnViewClosed);
-                ((IView)view).Loaded += new EventHandler(OnViewLoaded);
+                view.Closed += new EventHandler(OnViewClosed);
+                view.Loaded += new EventHandler(OnViewLoaded);
 
                 OnViewSetted(View);
             }
