@@ -389,15 +389,15 @@ namespace LineCounter.Resources {
             }
         }
         
-        internal static string Text_LunchFileError {
+        internal static string Text_LaunchFileError {
             get {
-                return ResourceManager.GetString("Text_LunchFileError", resourceCulture);
+                return ResourceManager.GetString("Text_LaunchFileError", resourceCulture);
             }
         }
         
-        internal static string Text_LunchFileErrorTitle {
+        internal static string Text_LaunchFileErrorTitle {
             get {
-                return ResourceManager.GetString("Text_LunchFileErrorTitle", resourceCulture);
+                return ResourceManager.GetString("Text_LaunchFileErrorTitle", resourceCulture);
             }
         }
         
